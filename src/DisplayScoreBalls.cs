@@ -1,0 +1,330 @@
+using UnityEngine;
+using System;
+
+[ExecuteInEditMode]
+[System.Serializable]
+public class DisplayScoreBalls : MonoBehaviour
+{
+    public GUISkin skin;
+
+    public int maxPoints;
+	
+	public UnityScript.Lang.Array maxPName = new UnityScript.Lang.Array();
+    
+	public int maxShots;
+    
+	public Vector2 scrlPos;
+	
+	public UnityScript.Lang.Array maxSName = new UnityScript.Lang.Array();
+    
+	public int maxLevel;
+    
+	public UnityScript.Lang.Array maxLName = new UnityScript.Lang.Array();
+	
+	public int myPoints;
+    
+	public int myLevel;
+    
+	public int myShots;
+    
+	public int myRank;
+    
+	public string myName;
+    
+	public int[] aLevel;
+    
+	public int[] aPoints;
+    
+	public int[] aShots;
+    
+	public string[] aNames;
+    
+	public int[] aIDs;
+    
+	public int[] aRanks;
+    
+	public string gameType;
+    
+	public bool inGame;
+    
+	public GameObject Obj1;
+    
+	public GameObject Obj2;
+    
+	public int PlayerPos;
+    
+	public int lastPlayerPos;
+    
+	public int PlayersFinished;
+    
+	public UnityScript.Lang.Array playerDataList = new UnityScript.Lang.Array();
+    
+	public float updateInterval;
+    
+	public float timeLeft;
+    
+	public int playerCount;
+
+    public virtual void Start()
+    {
+        this.updateInterval = 1000;
+        this.timeLeft = this.updateInterval * 0.001f;
+    }
+
+    public virtual void ProcessBalls()
+    {
+		int i;
+		PlayerData myPlayer = null;
+        PlayerData[] playerDataObj;
+        int num1;
+        bool flag;
+        string str;
+        string str2;
+        if(Obj1 == null)
+            Obj1 = GameObject.Find("/ConnectionGUI");
+		if(Obj1 != null)
+            this.gameType = (string)UnityScript.Lang.UnityRuntimeServices.GetProperty((object)Obj1.GetComponent("GUIController2"), "gameType");
+		if(Obj2 == null)
+            Obj2 = GameObject.Find("Levels/Level1old/Plane");
+		if(Obj2 != null)
+		{
+            this.inGame = (bool)UnityScript.Lang.UnityRuntimeServices.GetProperty((object)Obj2.GetComponent("Exitgame"), "inGame");
+            this.PlayersFinished = (int)UnityScript.Lang.UnityRuntimeServices.GetProperty((object)Obj2.GetComponent("Exitgame"), "PlayersFinished");
+        }
+		this.timeLeft -= Time.deltaTime;
+        if(this.timeLeft <= 0 || this.playerDataList.length == 0)
+        {
+            this.playerDataList = (UnityScript.Lang.Array)(System.Array)UnityEngine.Object.FindObjectsOfType(typeof(PlayerData));
+			this.timeLeft = this.updateInterval * 0.001f;
+
+            GUI.skin = this.skin;
+            if(Network.peerType != NetworkPeerType.Disconnected)
+            {
+                transform.position = Vector3.zero;
+                transform.localScale = Vector3.zero;
+                transform.guiTexture.pixelInset = new Rect(0, Screen.height - transform.guiTexture.pixelInset.height, 153.75f, 146.25f);
+            }
+            this.maxPoints = -9999;
+            this.myPoints = 0;
+            this.maxPName.Clear();
+            this.maxShots = 9999;
+            this.myShots = 0;
+            this.maxSName.Clear();
+            this.maxLevel = -9999;
+            this.myLevel = 0;
+            this.maxLName.Clear();
+            this.myRank = 0;
+			this.aLevel = new int[4];
+			this.aPoints = new int[4];
+            this.aShots = new int[4];
+            this.aRanks = new int[4];
+			this.aShots = new int[4];
+			this.aNames = new string[4];
+            this.aIDs = new int[4];
+            if(!this.inGame && PlayerPos != this.myRank)
+                this.PlayerPos = PlayersFinished;
+            i = 0;
+            this.playerCount = 0;
+			foreach(PlayerData player in this.playerDataList)
+            {
+                this.aLevel[i] = player.level;
+                this.aPoints[i] = player.noPoints;
+				this.aShots[i] = player.noShots;
+                this.aNames[i] = player._name;
+                i += 1;
+                if(this.maxPoints < player.noPoints)
+                {
+                    this.maxPoints = player.noPoints;
+                    this.maxPName.Clear();
+                    this.maxPName.Add((object)player._name);
+                }
+                else if(this.maxPoints == player.noPoints)
+                {
+                    this.maxPName.Add((object)player._name);
+                }
+                if(this.maxLevel < player.level)
+                {
+                    this.maxLevel = player.level;
+                    this.maxLName.Clear();
+                    this.maxLName.Add((object)player._name);
+                }
+                else if(this.maxLevel == player.level)
+                {
+                    this.maxLName.Add((object)player._name);
+                }
+                if(player.noShots < this.maxShots)
+                {
+                    this.maxShots = player.noShots;
+                    this.maxSName.Clear();
+                    this.maxSName.Add((object)player._name);
+                }
+                else if(this.maxShots == player.noShots)
+                {
+                    this.maxSName.Add((object)player._name);
+                }
+				if((player != null) && player.networkView.isMine)
+                {
+                    this.myPoints = player.noPoints;
+                    this.myLevel = player.level;
+                    this.myShots = player.noShots;
+                    this.myName = player._name;
+                }
+            }
+            this.playerCount = i;
+            if(this.gameType == "Points")
+            {
+                flag = true;
+                while (flag)
+                {
+                    flag = false;
+                    i = 0;
+                    while (i < this.playerCount - 1)
+                    {
+                        if(this.aPoints[i] > this.aPoints[i + 1])
+                        {
+                            str = this.aNames[i + 1];
+                            int x = this.aPoints[i + 1];
+                            str2 = this.aNames[i + 1];
+                            this.aNames[i + 1] = this.aNames[i];
+							this.aPoints[i + 1] = this.aPoints[i];
+                            this.aNames[i + 1] = this.aNames[i];
+                            this.aNames[i] = str;
+                            this.aPoints[i] = x;
+                            this.aNames[i] = str2;
+                            flag = true;
+                        }
+                        i += 1;
+                    }
+                }
+                int z = 0;
+                int @as = 0;
+                i = 0;
+                while (i < this.aPoints.Length)
+                {
+                    if(this.aPoints[i] != @as)
+                    {
+                        z += 1;
+                        @as = this.aPoints[i];
+                    }
+                    this.aRanks[i] = this.playerCount - i;
+                    i += 1;
+                }
+                i = 0;
+                while (i < this.playerCount)
+                {
+                    if(this.myName == this.aNames[i])
+                        this.myRank = this.aRanks[i];
+                    i += 1;
+                }
+            }
+            if(this.gameType == "Levels")
+            {
+                flag = true;
+                while (flag)
+                {
+                    flag = false;
+                    i = 0;
+                    while (i < this.playerCount - 1)
+                    {
+                        if(this.aLevel[i] > this.aLevel[i + 1])
+                        {
+                            str = this.aNames[i + 1];
+                            int x = this.aLevel[i + 1];
+                            str2 = this.aNames[i + 1];
+                            this.aNames[i + 1] = this.aNames[i];
+                            this.aLevel[i + 1] = this.aLevel[i];
+                            this.aNames[i + 1] = this.aNames[i];
+                            this.aNames[i] = str;
+                            this.aLevel[i] = x;
+                            this.aNames[i] = str2;
+                            flag = true;
+                        }
+                        i += 1;
+                    }
+                }
+                int z = 0;
+                int @as = 0;
+                i = 0;
+                while (i < this.aLevel.Length)
+                {
+                    if(this.aLevel[i] != @as)
+                    {
+                        z += 1;
+                        @as = this.aLevel[i];
+                    }
+                    this.aRanks[i] = this.playerCount - i;
+                    i += 1;
+                }
+                i = 0;
+                while (i < this.playerCount)
+                {
+                    if(this.myName == this.aNames[i])
+                        this.myRank = this.aRanks[i];
+                    i += 1;
+                }
+            }
+            if(this.gameType == "Shots")
+            {
+                flag = true;
+                while (flag)
+                {
+                    flag = false;
+                    i = 0;
+                    while (i < this.playerCount - 1)
+                    {
+                        if(this.aShots[i] > this.aShots[i + 1])
+                        {
+                            str = this.aNames[i + 1];
+                            int x = this.aShots[i + 1];
+                            str2 = this.aNames[i + 1];
+                            this.aNames[i + 1] = this.aNames[i];
+                            this.aShots[i + 1] = this.aShots[i];
+                            this.aNames[i + 1] = this.aNames[i];
+                            this.aNames[i] = str;
+                            this.aShots[i] = x;
+                            this.aNames[i] = str2;
+                            flag = true;
+                        }
+                        i += 1;
+                    }
+                }
+				int z = 0;
+                int @as = 0;
+                i = 0;
+                while (i < this.aShots.Length)
+                {
+                    if(this.aShots[i] != @as)
+                    {
+                        z += 1;
+                        @as = this.aShots[i];
+                    }
+                    this.aRanks[i] = z;
+                    i += 1;
+                }
+                i = 0;
+                while (i < this.playerCount)
+                {
+                    if(this.myName == this.aNames[i])
+                        this.myRank = this.aRanks[i];
+                    i += 1;
+                }
+            }
+            int num = 0;
+            playerDataObj = (PlayerData[])UnityEngine.Object.FindObjectsOfType(typeof(PlayerData));
+            num1 = playerDataObj.Length;
+            for(; num < num1; num += 1)
+            {
+                if(playerDataObj[num].networkView.isMine)
+                    myPlayer = playerDataObj[num];
+            }
+            
+            if((myPlayer != null))
+                myPlayer.networkView.RPC("AddToRank", RPCMode.AllBuffered, new object[] { this.myRank });
+        }
+    }
+
+    public virtual void OnGUI()
+    {
+        this.ProcessBalls();
+    }
+}
