@@ -27,7 +27,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 	private bool useN;
 	private int listenPort = 8080;
 	private bool useNAT;
-	private bool igMenu;
+	public bool igMenu;
 	private bool shouldRequirePassword;
 	private string password = string.Empty;
 	private string usrPassword = string.Empty;
@@ -45,7 +45,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 	private string[] dropdownStrings = new string[]{"drop1", "drop 2", "drop3", "drop 4", "drop5", "drop 6"};
 	private UnityEngine.Vector2 scrollViewVector = UnityEngine.Vector2.zero;
 	private int lastSelection;
-	private float FXSlider = 0.5f;
+	public float FXSlider = 0.5f;
 	private float SongSlider = 0.5f;
 	private int lMaxPlayers;
 	private int lNoPlayers;
