@@ -173,7 +173,7 @@ namespace UnityEngine
 					for (int i = 0; i < 500; i++)
 					{
 						string found = Find(rest.Trim());
-						if (found != null) { GUI.click = found; Step(); return true; }
+						if (found != null) { GUI.click = found; Step(); Step(); return true; }
 						Step();
 					}
 					Out("error: no button or toggle '" + rest + "' on the screen");
