@@ -231,7 +231,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 
 	public virtual void Start()
 	{
-		this.otherScript = this.GetComponent("Login&Register");
+		this.otherScript = this.GetComponent("OnlineServiceClient");
 		this.PlayerObjectType = this.PlayerObject[0];
 		this.updateInterval = 1000f;
 		this.updateInterval1 = 20f;

@@ -55,7 +55,7 @@ public class PowerUpTrigger : MonoBehaviour
             {
                 gameType = UnityScript.Lang.UnityRuntimeServices.GetProperty((object)this.Obj1.GetComponent("GUIController2"), "gameType");
                 playerName = UnityScript.Lang.UnityRuntimeServices.GetProperty((object)this.Obj1.GetComponent("GUIController2"), "playerName");
-                lr = this.Obj1.GetComponent("Login&Register");
+                lr = this.Obj1.GetComponent("OnlineServiceClient");
                 canUpdate = (bool)UnityScript.Lang.UnityRuntimeServices.GetProperty((object)this.Obj1.GetComponent("GUIController2"), "canUpdateProfile");
             }
             this.networkView.RPC("FireWorks", RPCMode.All, new object[] { true });

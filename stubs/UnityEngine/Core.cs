@@ -317,7 +317,7 @@ namespace UnityEngine
 		static bool Ready(object w)
 		{
 			if (w is WaitForSeconds) return Time.time >= ((WaitForSeconds)w).until;
-			if (w is WWW) return ((WWW)w).isDone;
+			if (w is WWW) return ((WWW)w).Done();
 			if (w is Coroutine) return ((Coroutine)w).done;
 			return true;
 		}

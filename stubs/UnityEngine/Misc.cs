@@ -188,6 +188,8 @@ namespace UnityEngine
 			});
 		}
 		public bool isDone { get { return request.IsCompleted; } }
+		// Frames stepped faster than real time wait for the answer.
+		internal bool Done() { if (!ConsolePlayer.RealTime) ((System.IAsyncResult)request).AsyncWaitHandle.WaitOne(10000); return isDone; }
 		public string text { get { return isDone && !request.IsFaulted ? body : ""; } }
 		public string error
 		{
