@@ -94,10 +94,10 @@ namespace UnityEngine
 			return g;
 		}
 
-		/// <summary>Loads the first scene.</summary>
-		public static void Start(string firstScene) { LoadScene(firstScene); }
+		/// <summary>Loads the first scene; as in the engine, OnLevelWasLoaded is not sent for it.</summary>
+		public static void Start(string firstScene) { LoadScene(firstScene, false); }
 
-		static void LoadScene(string name)
+		static void LoadScene(string name, bool notify = true)
 		{
 			Application.pendingLevel = null;
 			if (!scenes.ContainsKey(name)) { Debug.Log("Level '" + name + "' couldn't be loaded because it has not been added to the build settings."); return; }
@@ -110,7 +110,8 @@ namespace UnityEngine
 				foreach (GameObject g in Engine.objects.Where(g => !before.Contains(g)).ToList())
 					foreach (NetworkView v in g.components.OfType<NetworkView>()) v.id = ++id;
 			});
-			Engine.Broadcast("OnLevelWasLoaded", sceneIndex++);
+			if (notify) Engine.Broadcast("OnLevelWasLoaded", sceneIndex);
+			sceneIndex++;
 		}
 
 		/// <summary>Runs one frame: FixedUpdate and physics, Update, coroutines, LateUpdate, OnGUI.</summary>

@@ -1,5 +1,3 @@
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -8,22 +6,9 @@ public class AccountTests : System.IDisposable
 	readonly OnlineService.Service service = new OnlineService.Service();
 	readonly string url;
 
-	public AccountTests()
-	{
-		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int port = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		service.Start(port);
-		url = "http://localhost:" + port + "/";
-	}
+	public AccountTests() { url = Play.Service(service); }
 
 	public void Dispose() { service.Stop(); }
-
-	static void Register(string name, string password, string email, string emailAgain = null)
-	{
-		Play.Do("click Register", "type 1 " + name, "type 2 " + password, "type 3 " + password, "type 4 " + email, "type 5 " + (emailAgain ?? email), "click Register", "wait 0.5");
-	}
 
 	static void LogIn(string name, string password)
 	{
@@ -34,11 +19,11 @@ public class AccountTests : System.IDisposable
 	public void RegisteringLogsInAndRefusesBadDetails()
 	{
 		Play.Start(url);
-		Register("ann", "pw1", "ann@mail.org");
+		Play.Register("ann", "pw1", "ann@mail.org");
 		Play.Shows("button: Update Profile", "button: Leader Board");
 
 		Play.Start(url);
-		Register("bob", "pw", "bob@mail.org", "other@mail.org");
+		Play.Register("bob", "pw", "bob@mail.org", "other@mail.org");
 		Play.Shows("box: The two email addresses | do not match!");
 		Play.Do("click Back");
 		Play.Shows("button: Register", "field 5: other@mail.org");
@@ -52,7 +37,7 @@ public class AccountTests : System.IDisposable
 	public void LoggingInChecksThePasswordAndCanSaveIt()
 	{
 		Play.Start(url);
-		Register("ann", "pw1", "ann@mail.org");
+		Play.Register("ann", "pw1", "ann@mail.org");
 		Play.Start(url);
 		LogIn("ann", "wrong");
 		Play.Shows("box: Ooops! | Enter correct Username and Password");
@@ -69,7 +54,7 @@ public class AccountTests : System.IDisposable
 	public void AForgottenPasswordIsSentToARegisteredEmail()
 	{
 		Play.Start(url);
-		Register("ann", "pw1", "ann@mail.org");
+		Play.Register("ann", "pw1", "ann@mail.org");
 		Play.Start(url);
 		Play.Do("click Forgot Password", "type 1 nobody@mail.org", "click Send", "wait 0.5");
 		Play.Shows("box: Sorry | Can't connect to host!");
@@ -83,7 +68,7 @@ public class AccountTests : System.IDisposable
 	public void UpdatingTheProfileChangesThePassword()
 	{
 		Play.Start(url);
-		Register("ann", "pw1", "ann@mail.org");
+		Play.Register("ann", "pw1", "ann@mail.org");
 		Play.Do("click Update Profile", "type 2 pw1", "type 3 pw2", "type 4 pw2", "type 5 ann@mail.org", "type 6 ann@mail.org", "click Save", "wait 0.5");
 		Play.Shows("button: Update Profile");
 		Assert.Equal("Update succefull!", Play.Find<GUIController2>("/ConnectionGUI").updateCredMessage);

@@ -25,6 +25,22 @@ static class Play
 		foreach (string c in commands) ConsolePlayer.Command(c);
 	}
 
+	/// <summary>Starts the online-service stand-in on a free port; returns its URL.</summary>
+	public static string Service(OnlineService.Service service)
+	{
+		System.Net.Sockets.TcpListener l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		service.Start(port);
+		return "http://localhost:" + port + "/";
+	}
+
+	public static void Register(string name, string password, string email, string emailAgain = null)
+	{
+		Do("click Register", "type 1 " + name, "type 2 " + password, "type 3 " + password, "type 4 " + email, "type 5 " + (emailAgain ?? email), "click Register", "wait 0.5");
+	}
+
 	public static string Screen { get { return string.Join("\n", ConsolePlayer.Screen); } }
 
 	public static T Find<T>(string path) where T : Component { return GameObject.Find(path).GetComponent<T>(); }
