@@ -48,6 +48,7 @@ namespace UnityEngine
 		}
 
 		public static void AddScene(string name, Action build) { scenes[name] = build; }
+		internal static bool HasScene(string name) { return scenes.ContainsKey(name); }
 
 		/// <summary>Builds a prefab: kept out of the scene, found by name by Network.Instantiate.</summary>
 		public static GameObject AddPrefab(Func<GameObject> build)
@@ -100,7 +101,6 @@ namespace UnityEngine
 		static void LoadScene(string name, bool notify = true)
 		{
 			Application.pendingLevel = null;
-			if (!scenes.ContainsKey(name)) { Debug.Log("Level '" + name + "' couldn't be loaded because it has not been added to the build settings."); return; }
 			foreach (GameObject g in Engine.Live().Where(g => g.transform.parent == null && !g.keep)) Engine.Destroy(g);
 			HashSet<GameObject> before = new HashSet<GameObject>(Engine.objects);
 			scene = name;

@@ -43,7 +43,11 @@ namespace UnityEngine
 	{
 		internal static string pendingLevel;
 		public static string absoluteURL { get { return ""; } }
-		public static void LoadLevel(string name) { pendingLevel = name; }
+		public static void LoadLevel(string name)
+		{
+			if (ConsolePlayer.HasScene(name)) pendingLevel = name;
+			else Debug.Log("Level '" + name + "' couldn't be loaded because it has not been added to the build settings.");
+		}
 	}
 
 	public enum QualityLevel { Fastest, Fast, Simple, Good, Beautiful, Fantastic }
