@@ -20,6 +20,14 @@ static class Play
 		ConsolePlayer.Step();
 	}
 
+	/// <summary>Builds a level of a few objects and loads it, as the engine loads a scene.</summary>
+	public static void Level(Action build)
+	{
+		ConsolePlayer.Reset(Path.GetTempFileName(), Path.GetTempPath());
+		ConsolePlayer.AddScene("Level", build);
+		ConsolePlayer.Start("Level");
+	}
+
 	public static void Do(params string[] commands)
 	{
 		foreach (string c in commands) ConsolePlayer.Command(c);
