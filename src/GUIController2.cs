@@ -1684,7 +1684,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 						{
 							this.server += ip3[k];
 						}
-						this.lMaxPlayers = data2.playerLimit;
+						this.playerLimit = this.lMaxPlayers = data2.playerLimit;
 						this.lNoPlayers = data2.connectedPlayers;
 						UnityEngine.PlayerPrefs.SetString("playerName", this.playerName);
 						this.gameType = data2.comment;
