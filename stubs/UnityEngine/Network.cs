@@ -164,7 +164,7 @@ namespace UnityEngine
 			MasterServer.UnregisterHost();
 		}
 
-		internal static void Reset() { Close(); events.Clear(); while (inbox.TryDequeue(out _)) { } }
+		internal static void Reset() { Close(); events.Clear(); incomingPassword = ""; while (inbox.TryDequeue(out _)) { } }
 
 		public static void RemoveRPCs(NetworkPlayer p, int group) { buffer.RemoveAll(b => b.Item1 == p && b.Item2 == "rpc"); }
 

@@ -9,12 +9,14 @@ using Xunit;
 /// <summary>Starts the game as the example does and plays it through the console player's commands.</summary>
 static class Play
 {
-	public static string Prefs;
+	public static string Prefs, Hosts;
 
 	public static void Start(string serviceUrl = "http://localhost:9/", bool newPrefs = true)
 	{
 		if (newPrefs || Prefs == null) Prefs = Path.GetTempFileName();
-		ConsolePlayer.Reset(Prefs, Path.Combine(Path.GetTempPath(), "hosts-" + Guid.NewGuid()));
+		Hosts = Path.Combine(Path.GetTempPath(), "hosts-" + Guid.NewGuid());
+		ConsolePlayer.RealTime = false;
+		ConsolePlayer.Reset(Prefs, Hosts);
 		Scenes.Register(serviceUrl);
 		ConsolePlayer.Start("Loader");
 		ConsolePlayer.Step();
@@ -47,6 +49,16 @@ static class Play
 	public static void Register(string name, string password, string email, string emailAgain = null)
 	{
 		Do("click Register", "type 1 " + name, "type 2 " + password, "type 3 " + password, "type 4 " + email, "type 5 " + (emailAgain ?? email), "click Register", "wait 0.5");
+	}
+
+	/// <summary>Plays on until the condition holds.</summary>
+	public static void Until(Func<bool> condition, float seconds = 30)
+	{
+		for (float t = 0; !condition(); t += Time.deltaTime)
+		{
+			Assert.True(t < seconds, "timed out; screen: " + Screen);
+			ConsolePlayer.Step();
+		}
 	}
 
 	public static string Screen { get { return string.Join("\n", ConsolePlayer.Screen); } }
