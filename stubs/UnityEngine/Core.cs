@@ -129,12 +129,11 @@ namespace UnityEngine
 		{
 			return transform.Hierarchy().SelectMany(tr => tr.gameObject.components).Where(c => t.IsInstanceOfType(c) && !c.destroyed).ToArray();
 		}
-		public void SendMessage(string method, object value) { gameObject.SendMessage(method, value); }
 
 		internal Component Clone() { return (Component)MemberwiseClone(); }
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		public Vector3 localPosition;
 		public Quaternion localRotation = Quaternion.identity;
@@ -183,7 +182,6 @@ namespace UnityEngine
 			foreach (Transform c in children.ToList())
 				foreach (Transform t in c.Hierarchy()) yield return t;
 		}
-		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 	}
 
 	public class Behaviour : Component

@@ -57,7 +57,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void TheJukeBoxLoopsTheFirstSongInTheMenu()
+	public void TheJukeBoxLoopsTheFirstSongInTheMenuAndPlaysOnInAGame()
 	{
 		Play.Start();
 		JukeBox box = Play.Find<JukeBox>("/ConnectionGUI/Music");
@@ -65,8 +65,7 @@ public class MenuTests
 		Assert.Equal(0, box.song);
 		Assert.True(box.audio.isPlaying);
 		Assert.Equal("Journeyman", box.audio.clip.name);
-		box.OnLevelWasLoaded();
-		Play.Do("wait 30");
+		Play.Do("click Skip", "click Start", "click Quick Game", "click Start Game", "wait 30");
 		Assert.Equal(1, box.song);
 		Assert.Equal("Space Voyager", box.audio.clip.name);
 	}

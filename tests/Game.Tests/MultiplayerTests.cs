@@ -103,15 +103,22 @@ public class MultiplayerTests : IDisposable
 		peer.WaitFor("Fantastic! |  You Win !!");
 	}
 
+	/// <summary>This game hosts a party game for two; the peer joins it and this game starts it.</summary>
+	void HostPartyGame(string name)
+	{
+		peer.Do("click Skip", "click Start", "click Party Game", "click Join Game", "type 1 " + name, "type 2 pw");
+		Play.Do("click Skip", "click Start", "click Party Game", "click Start Game", "type 1 " + name, "type 2 pw", "click Max Players", "click Start Game");
+		Play.Until(() => Play.Screen.Contains("Number of players 1/2"));
+		peer.Do("click Find", "click Server Name: " + name);
+		Play.Until(() => Play.Screen.Contains("Number of players 2/2"));
+		Play.Do("click Start Game");
+		peer.WaitFor("chat history");
+	}
+
 	[Fact]
 	public void LeavingRemovesTheBallAndTheHostEndsTheGameForAll()
 	{
-		peer.Do("click Skip", "click Start", "click Party Game", "click Join Game", "type 1 party", "type 2 pw");
-		Play.Do("click Skip", "click Start", "click Party Game", "click Start Game", "type 1 party", "type 2 pw", "click Max Players", "click Start Game");
-		Play.Until(() => Play.Screen.Contains("Number of players 1/2"));
-		peer.Do("click Find", "click Server Name: party");
-		Play.Until(() => Play.Screen.Contains("Number of players 2/2"));
-		Play.Do("click Start Game");
+		HostPartyGame("party");
 		Play.Until(() => GameObject.FindWithTag("Enemy") != null);
 		peer.Forget();
 		peer.Do("wait 1", "press Menu", "click End", "click Yes");
@@ -123,13 +130,7 @@ public class MultiplayerTests : IDisposable
 		peer.Dispose();
 		Play.Start("http://localhost:" + port + "/");
 		peer = new Peer(port);
-		peer.Do("click Skip", "click Start", "click Party Game", "click Join Game", "type 1 again", "type 2 pw");
-		Play.Do("click Skip", "click Start", "click Party Game", "click Start Game", "type 1 again", "type 2 pw", "click Max Players", "click Start Game");
-		Play.Until(() => Play.Screen.Contains("Number of players 1/2"));
-		peer.Do("click Find", "click Server Name: again");
-		Play.Until(() => Play.Screen.Contains("Number of players 2/2"));
-		Play.Do("click Start Game");
-		peer.WaitFor("chat history");
+		HostPartyGame("again");
 		peer.Forget();
 		Play.Do("press Menu", "click End", "click Yes");
 		peer.WaitFor("button: Skip");
