@@ -121,7 +121,7 @@ public static class Scenes
 		GameObject atom = Make("GoldAtom", level, new Vector3(10, 1, -15));
 		GameObject proton = Make("Proton", atom.transform, atom.transform.position, typeof(NetworkView));
 		SphereCollider core = Add<SphereCollider>(proton);
-		core.radius = 3;
+		core.radius = 12;
 		core.isTrigger = true;
 		Sound(proton, "Atom", 1);
 		Make("Sparks", proton.transform, proton.transform.position, typeof(ParticleEmitter));
