@@ -385,9 +385,9 @@ namespace UnityEngine
 	public class HostData
 	{
 		public bool passwordProtected, useNat;
-		public int connectedPlayers, playerLimit, port;
+		public int connectedPlayers, playerLimit;
 		public string[] ip;
-		public string gameName, comment, gameType;
+		public string gameName, comment;
 	}
 
 	/// <summary>A registry of hosts kept as files in one folder of this machine; it contacts no address.</summary>
@@ -432,7 +432,7 @@ namespace UnityEngine
 						System.Diagnostics.Process.GetProcessById(int.Parse(Path.GetFileName(f).Split('-')[0]));
 						string[] l = System.IO.File.ReadAllLines(f);
 						if (l[0] == gameType)
-							list.Add(new HostData { gameType = l[0], gameName = l[1], comment = l[2], port = int.Parse(l[3]), playerLimit = int.Parse(l[4]), connectedPlayers = int.Parse(l[5]), passwordProtected = bool.Parse(l[6]), ip = new[] { "127.0.0.1" } });
+							list.Add(new HostData { gameName = l[1], comment = l[2], playerLimit = int.Parse(l[4]), connectedPlayers = int.Parse(l[5]), passwordProtected = bool.Parse(l[6]), ip = new[] { "127.0.0.1" } });
 					}
 					catch (Exception) { }
 				}

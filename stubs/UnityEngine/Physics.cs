@@ -13,8 +13,8 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public float mass = 1, drag;
-		public bool useGravity = true, isKinematic, freezeRotation;
+		public float mass = 1;
+		public bool useGravity = true, freezeRotation;
 		internal Vector3 force;
 		public void AddForce(Vector3 f) { force = force + f; }
 	}
@@ -22,7 +22,7 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool isTrigger;
-		public Rigidbody attachedRigidbody
+		internal Rigidbody attachedRigidbody
 		{
 			get { for (Transform t = transform; t != null; t = t.parent) if (t.rigidbody != null) return t.rigidbody; return null; }
 		}
@@ -153,10 +153,9 @@ namespace UnityEngine
 		{
 			float dt = Time.deltaTime;
 			List<Collider> all = Colliders();
-			foreach (Rigidbody rb in Engine.Live().Select(g => g.rigidbody).Where(r => r != null && !r.isKinematic))
+			foreach (Rigidbody rb in Engine.Live().Select(g => g.rigidbody).Where(r => r != null))
 			{
 				rb.velocity = rb.velocity + (rb.useGravity ? gravity * dt : Vector3.zero) + rb.force * (dt / rb.mass);
-				rb.velocity = rb.velocity * Math.Max(0, 1 - rb.drag * dt);
 				rb.force = Vector3.zero;
 				rb.transform.position = rb.transform.position + rb.velocity * dt;
 			}
@@ -164,7 +163,7 @@ namespace UnityEngine
 			foreach (SphereCollider s in all.OfType<SphereCollider>())
 			{
 				Rigidbody rb = s.attachedRigidbody;
-				if (rb == null || rb.isKinematic) continue;
+				if (rb == null) continue;
 				foreach (Collider o in all)
 				{
 					if (o == s || o.attachedRigidbody == rb || Ignored(s, o)) continue;
