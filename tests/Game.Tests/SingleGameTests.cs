@@ -149,8 +149,10 @@ public class SingleGameTests
 		Play.Do("click Quick Game", "click Start Game", "wait 0.1", "click Start Game", "wait 0.5");
 		Assert.Contains("UserName=ann&GameType=Points", Play.Find<OnlineServiceClient>("/ConnectionGUI").sToEncrParam);
 		ball = GameObject.FindWithTag("Player");
+		((PlayerData)ball.transform.GetComponentInChildren(typeof(PlayerData))).networkView.RPC("AddToScore", RPCMode.All, 300);
 		Put(new Vector3(10, 0.5f, 119), Vector3.zero);
 		Play.Do("wait 0.5");
+		Play.Shows("box: GOOD ! |  Your Score For This Game ! | -----------------");
 		Assert.Contains("Your Score On The Leader |   Board for 'Points' : 1", Play.Screen);
 		Assert.Equal("ann,1|", service.Answer("/gLeaderBoard?" + System.Uri.EscapeDataString(Xor("GameType=Points&GameName=G&UserName=ann"))));
 		service.Stop();
