@@ -140,7 +140,13 @@ namespace UnityEngine
 				try
 				{
 					BinaryReader r = new BinaryReader(p.tcp.GetStream());
-					while (true) inbox.Enqueue(Tuple.Create(p, r.ReadBytes(r.ReadInt32())));
+					while (true)
+					{
+						int n = r.ReadInt32();
+						byte[] data = r.ReadBytes(n);
+						if (data.Length < n) throw new EndOfStreamException();
+						inbox.Enqueue(Tuple.Create(p, data));
+					}
 				}
 				catch (Exception) { inbox.Enqueue(Tuple.Create(p, (byte[])null)); }
 			}) { IsBackground = true }.Start();

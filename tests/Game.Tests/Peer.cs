@@ -23,7 +23,9 @@ class Peer : IDisposable
 		start.Environment["ONLINE_SERVICE_PORT"] = servicePort.ToString();
 		process = Process.Start(start);
 		process.OutputDataReceived += (s, e) => { if (e.Data != null) lock (lines) lines.Add(e.Data); };
+		process.ErrorDataReceived += (s, e) => { if (e.Data != null) lock (lines) lines.Add(e.Data); };
 		process.BeginOutputReadLine();
+		process.BeginErrorReadLine();
 		ConsolePlayer.RealTime = true;
 	}
 
@@ -35,7 +37,8 @@ class Peer : IDisposable
 	/// <summary>Plays this test's game on until the peer's output holds a line that contains text.</summary>
 	public void WaitFor(string text, float seconds = 30)
 	{
-		Play.Until(() => { lock (lines) return lines.Any(l => l.Contains(text)); }, seconds);
+		try { Play.Until(() => { lock (lines) return lines.Any(l => l.Contains(text)); }, seconds); }
+		catch (Exception e) { lock (lines) throw new Exception("the peer did not show '" + text + "': " + string.Join("\n", lines.TakeLast(40)), e); }
 	}
 
 	/// <summary>Forgets the output so far, so that WaitFor sees only what comes next.</summary>
