@@ -136,7 +136,7 @@ public static class Scenes
 		foreach (string type in new[] { "Points", "Level", "Shots", "Rank" })
 		{
 			GameObject cycler = Make(type + "Strip", balls.transform, Vector3.zero);
-			Add<GUITexture>(cycler).texture = new Texture2D(480, 20);
+			Add<GUITexture>(cycler).texture = new Texture2D(480, 20, TextureFormat.ARGB32, false);
 			ScoreBallsTextureCycler c = Add<ScoreBallsTextureCycler>(cycler);
 			c.typeStr = type;
 			c.destStr = "Ball";

@@ -54,7 +54,7 @@ namespace UnityEngine
 		public static GameObject AddPrefab(Func<GameObject> build)
 		{
 			GameObject root = null;
-			Engine.Build(() => root = build(), made =>
+			Engine.Build(() => root = build(), () =>
 			{
 				foreach (Transform t in root.transform.Hierarchy()) { t.gameObject.isPrefab = true; Engine.objects.Remove(t.gameObject); }
 			});
@@ -104,7 +104,7 @@ namespace UnityEngine
 			foreach (GameObject g in Engine.Live().Where(g => g.transform.parent == null && !g.keep)) Engine.Destroy(g);
 			HashSet<GameObject> before = new HashSet<GameObject>(Engine.objects);
 			scene = name;
-			Engine.Build(scenes[name], made =>
+			Engine.Build(scenes[name], () =>
 			{
 				int id = (name.Aggregate(7, (h, c) => (h * 31 + c) % 9973) + 1) * 1000000;
 				foreach (GameObject g in Engine.objects.Where(g => !before.Contains(g)).ToList())

@@ -251,13 +251,13 @@ namespace UnityEngine
 		}
 
 		/// <summary>Runs a build with Awake held back until it is whole, as when a scene loads.</summary>
-		internal static void Build(Action build, Action<List<MonoBehaviour>> beforeAwake = null)
+		internal static void Build(Action build, Action beforeAwake = null)
 		{
 			List<MonoBehaviour> outer = pendingAwake, mine = new List<MonoBehaviour>();
 			pendingAwake = mine;
 			try { build(); }
 			finally { pendingAwake = outer; }
-			if (beforeAwake != null) beforeAwake(mine);
+			if (beforeAwake != null) beforeAwake();
 			foreach (MonoBehaviour b in mine) if (!b.gameObject.isPrefab) Call(b, "Awake", null);
 		}
 

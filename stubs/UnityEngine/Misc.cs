@@ -112,7 +112,6 @@ namespace UnityEngine
 			this.width = width; this.height = height;
 			pixels = new Color[width * height];
 		}
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, false) { }
 		public Color[] GetPixels(int x, int y, int w, int h, int mip)
 		{
 			Color[] r = new Color[w * h];

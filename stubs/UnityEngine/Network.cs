@@ -32,7 +32,6 @@ namespace UnityEngine
 	{
 		public NetworkPlayer sender;
 		public NetworkView networkView;
-		public double timestamp;
 	}
 
 	public class NetworkView : Behaviour
@@ -200,7 +199,7 @@ namespace UnityEngine
 			foreach (Transform t in clone.transform.Hierarchy())
 				foreach (NetworkView v in t.gameObject.components.OfType<NetworkView>()) { v.id = id++; v.owner = owner; }
 			instantiated.Add(Tuple.Create(clone, owner));
-			NetworkMessageInfo info = new NetworkMessageInfo { sender = owner, networkView = clone.networkView, timestamp = Time.time };
+			NetworkMessageInfo info = new NetworkMessageInfo { sender = owner, networkView = clone.networkView };
 			foreach (Transform t in clone.transform.Hierarchy()) t.gameObject.SendMessage("OnNetworkInstantiate", info);
 			return clone;
 		}
@@ -330,7 +329,7 @@ namespace UnityEngine
 				if (v == null) return true;
 				if (isServer) Relay(p, Pack(m));
 				BitStream s = new BitStream { r = new BinaryReader(new MemoryStream((byte[])m[2])) };
-				Engine.Call((MonoBehaviour)v.observed, "OnSerializeNetworkView", new object[] { s, new NetworkMessageInfo { sender = v.owner, networkView = v, timestamp = Time.time } });
+				Engine.Call((MonoBehaviour)v.observed, "OnSerializeNetworkView", new object[] { s, new NetworkMessageInfo { sender = v.owner, networkView = v } });
 			}
 			return true;
 		}
