@@ -101,6 +101,8 @@ public static class Scenes
 		Add<Booster>(booster).boostPower = 50;
 		GameObject finish = Make("Finish", level, new Vector3(10, 20.5f, 80), typeof(NetworkView));
 		Trigger(finish, new Vector3(40, 41, 2));
+		// The trigger lies 3 m before the finish's centre: the restart point 20 m below that centre is clear of it.
+		finish.GetComponent<BoxCollider>().center = new Vector3(0, 0, -3);
 		Sound(finish, "Finish", 2);
 		Make("Fireworks", finish.transform, finish.transform.position, typeof(ParticleEmitter));
 		Add<PowerUpData>(Make("Value", finish.transform, finish.transform.position, typeof(NetworkView))).Value = 32;

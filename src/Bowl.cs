@@ -38,6 +38,10 @@ public void Update () {
 	}
 	}
 
+	// Bowl is the mouse button that also clicks the menus: it shoots only while play locks the cursor.
+	if (!Screen.lockCursor)
+		return;
+
 	if (Input.GetButton("Bowl")) {
 	Power += PowerRate * Time.deltaTime;
 	}

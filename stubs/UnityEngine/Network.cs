@@ -206,6 +206,7 @@ namespace UnityEngine
 
 		internal static void SendRpc(NetworkView v, string name, RPCMode mode, object[] args)
 		{
+			if (peerType == NetworkPeerType.Disconnected) { Debug.Log("Can't send RPC function since no connection was started"); return; }
 			object[] msg = new object[] { "rpc", v.id, name, (int)mode, player.id }.Concat(args).ToArray();
 			bool all = mode == RPCMode.All || mode == RPCMode.AllBuffered;
 			if (all || (mode == RPCMode.Server && peerType != NetworkPeerType.Client)) Execute(msg);

@@ -26,30 +26,30 @@ namespace UnityEngine
 		{
 			get { for (Transform t = transform; t != null; t = t.parent) if (t.rigidbody != null) return t.rigidbody; return null; }
 		}
-		internal Vector3 center { get { return transform.position; } }
+		internal virtual Vector3 worldCenter { get { return transform.position; } }
 		internal virtual Vector3 half { get { return Vector3.zero; } }
 		internal virtual float radius_ { get { return 0; } }
 
 		/// <summary>The point of this collider nearest to p.</summary>
 		internal virtual Vector3 Closest(Vector3 p)
 		{
-			Vector3 c = center, h = half;
+			Vector3 c = worldCenter, h = half;
 			return new Vector3(Mathf.Clamp(p.x, c.x - h.x, c.x + h.x), Mathf.Clamp(p.y, c.y - h.y, c.y + h.y), Mathf.Clamp(p.z, c.z - h.z, c.z + h.z));
 		}
 		internal virtual bool Contains(Vector3 p) { return Vector3.Distance(Closest(p), p) < 1e-4f; }
 
 		internal bool Overlaps(Collider o)
 		{
-			if (o.radius_ > 0) return Vector3.Distance(Closest(o.center), o.center) <= o.radius_;
+			if (o.radius_ > 0) return Vector3.Distance(Closest(o.worldCenter), o.worldCenter) <= o.radius_;
 			if (radius_ > 0) return o.Overlaps(this);
-			Vector3 a = center, b = o.center, ha = half, hb = o.half;
+			Vector3 a = worldCenter, b = o.worldCenter, ha = half, hb = o.half;
 			return Math.Abs(a.x - b.x) <= ha.x + hb.x && Math.Abs(a.y - b.y) <= ha.y + hb.y && Math.Abs(a.z - b.z) <= ha.z + hb.z;
 		}
 
 		/// <summary>Distance along the ray to this collider, or -1.</summary>
 		internal virtual float Ray(Vector3 o, Vector3 d)
 		{
-			Vector3 c = center, h = half;
+			Vector3 c = worldCenter, h = half;
 			float tmin = 0, tmax = float.MaxValue;
 			float[] oo = { o.x, o.y, o.z }, dd = { d.x, d.y, d.z }, lo = { c.x - h.x, c.y - h.y, c.z - h.z }, hi = { c.x + h.x, c.y + h.y, c.z + h.z };
 			for (int i = 0; i < 3; i++)
@@ -65,6 +65,8 @@ namespace UnityEngine
 	public class BoxCollider : Collider
 	{
 		public Vector3 size = Vector3.one;
+		public Vector3 center;
+		internal override Vector3 worldCenter { get { return transform.position + center; } }
 		internal override Vector3 half { get { return size * 0.5f; } }
 	}
 
@@ -74,12 +76,12 @@ namespace UnityEngine
 		internal override float radius_ { get { return radius; } }
 		internal override Vector3 Closest(Vector3 p)
 		{
-			Vector3 d = p - center;
-			return d.magnitude <= radius ? p : center + d.normalized * radius;
+			Vector3 d = p - worldCenter;
+			return d.magnitude <= radius ? p : worldCenter + d.normalized * radius;
 		}
 		internal override float Ray(Vector3 o, Vector3 d)
 		{
-			Vector3 m = o - center;
+			Vector3 m = o - worldCenter;
 			float b = Vector3.Dot(m, d), c = Vector3.Dot(m, m) - radius * radius, disc = b * b - c;
 			if (disc < 0) return -1;
 			float t = -b - (float)Math.Sqrt(disc);
@@ -98,7 +100,7 @@ namespace UnityEngine
 			CollisionFlags flags = CollisionFlags.None;
 			foreach (Collider o in Physics.Colliders().Where(o => o != this && !o.isTrigger && Overlaps(o)))
 			{
-				Vector3 c = center, oc = o.center, h = half, oh = o.half;
+				Vector3 c = worldCenter, oc = o.worldCenter, h = half, oh = o.half;
 				float up = oc.y + oh.y - (c.y - h.y), down = c.y + h.y - (oc.y - oh.y);
 				if (up <= down && up < h.y) { transform.position = transform.position + new Vector3(0, up, 0); flags |= CollisionFlags.CollidedBelow; }
 				else if (down < h.y) { transform.position = transform.position - new Vector3(0, down, 0); flags |= CollisionFlags.Above; }
@@ -172,7 +174,7 @@ namespace UnityEngine
 						if (s.Overlaps(o)) nowTriggered.Add(Tuple.Create((Collider)s, o));
 						continue;
 					}
-					Vector3 p = o.Closest(s.center), n = s.center - p;
+					Vector3 p = o.Closest(s.worldCenter), n = s.worldCenter - p;
 					float dist = n.magnitude;
 					if (dist > s.radius + 0.01f) continue;
 					n = dist > 1e-5f ? n / dist : Vector3.up;

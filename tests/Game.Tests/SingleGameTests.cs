@@ -50,7 +50,7 @@ public class SingleGameTests
 		Assert.Equal(0, ball.GetComponent<Bowl>().Power);
 		Assert.True(ball.transform.position.z - start.z > 5);
 		Assert.Equal(1, data.noShots);
-		Play.Do("hold Bowl 0.2");
+		Play.Do("hold Bowl 0.2", "press Menu", "hold Bowl 0.5");
 		Input.held.Add("Show Scores");
 		Play.Do("wait 0.3");
 		Assert.Contains("Name: Solo |   Rank: 1 |   Points:0 |   Level: 0 |   Shots: 2", Play.Screen);
@@ -104,11 +104,15 @@ public class SingleGameTests
 	public void TheFinishGivesPointsAndALevelAndMovesTheRestartPoint()
 	{
 		StartGame();
-		Put(new Vector3(10, 0.5f, 79), Vector3.zero);
+		Put(new Vector3(10, 0.5f, 77), Vector3.zero);
 		Play.Do("wait 0.2");
 		Assert.Equal(32, data.noPoints);
 		Assert.Equal(1, data.level);
 		Assert.Equal(new Vector3(10, 0.5f, 80), (Vector3)Play.Get(Play.Find<GUIController2>("/ConnectionGUI"), "restartPoint"));
+		Play.Do("press Menu", "click Reset ball in level", "wait 0.5");
+		Assert.Equal(80, ball.transform.position.z, 2);
+		Assert.Equal(32, data.noPoints);
+		Assert.Equal(1, data.level);
 		Assert.Contains("UserName=Unregistered&GameType=Points&GameName=", Play.Find<OnlineServiceClient>("/ConnectionGUI").sToEncrParam);
 		Assert.True(GameObject.Find("/Levels/Level1old/Finish").audio.isPlaying);
 	}
@@ -130,9 +134,10 @@ public class SingleGameTests
 	}
 
 	[Fact]
-	public void TheExitEndsTheGameWithTheScoreScreen()
+	public void TheExitEndsTheGameWithTheScoreScreenAndASecondGameGoesAsTheFirst()
 	{
-		StartGame();
+		OnlineService.Service service = new OnlineService.Service();
+		StartGame(Play.Service(service));
 		Put(new Vector3(10, 0.5f, 119), Vector3.zero);
 		Play.Do("wait 0.2");
 		Play.Shows("box: YOU'LL GET IT RIGHT ! |  Your Score For This Game ! | -----------------", "button: End Game");
@@ -142,11 +147,10 @@ public class SingleGameTests
 		Play.Shows("button: Login", "button: Skip");
 		Assert.Equal(NetworkPeerType.Disconnected, Network.peerType);
 
-		OnlineService.Service service = new OnlineService.Service();
-		string url = Play.Service(service);
-		Play.Start(url);
 		Play.Register("ann", "pw1", "ann@mail.org");
-		Play.Do("click Quick Game", "click Start Game", "wait 0.1", "click Start Game", "wait 0.5");
+		Play.Do("click Quick Game", "click Start Game", "wait 0.1");
+		Play.Shows("label:  Number of players 1/1");
+		Play.Do("click Start Game", "wait 0.5");
 		Assert.Contains("UserName=ann&GameType=Points", Play.Find<OnlineServiceClient>("/ConnectionGUI").sToEncrParam);
 		ball = GameObject.FindWithTag("Player");
 		((PlayerData)ball.transform.GetComponentInChildren(typeof(PlayerData))).networkView.RPC("AddToScore", RPCMode.All, 300);
