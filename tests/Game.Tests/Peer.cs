@@ -44,8 +44,10 @@ class Peer : IDisposable
 	/// <summary>Forgets the output so far, so that WaitFor sees only what comes next.</summary>
 	public void Forget() { lock (lines) lines.Clear(); }
 
+	/// <summary>Ends the peer and waits until it is gone, so that the game port it held is free for the next test.</summary>
 	public void Dispose()
 	{
 		if (!process.HasExited) process.Kill();
+		process.WaitForExit();
 	}
 }
