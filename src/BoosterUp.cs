@@ -24,13 +24,15 @@ public void Update(){
 public void OnTriggerEnter (Collider other){
 
 
-  // The trigger collider sits on a child, so the parent's rigidbody is pushed.
+  // The trigger collider sits on a child, so the parent's rigidbody is pushed, on its owner's peer only.
+  if (other.transform.parent.networkView.isMine) {
   Vector3 velocity = other.transform.parent.rigidbody.velocity;
   // Only vertical speed is cleared, so the jump is the same while horizontal speed is kept.
   velocity.y = 0;
   other.transform.parent.rigidbody.velocity = velocity;
 	// 20000 * 50 / 100 = 10000 upward.
 	other.transform.parent.rigidbody.AddForce(Vector3.up* maxBoostPower/(100/boostPower));
+}
 GetComponent<AudioSource>().Play();
 }
 }

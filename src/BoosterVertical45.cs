@@ -36,12 +36,15 @@ if (Obj1 == null)
 
   
   
+  // Only the local owner's ball is pushed; remote copies follow network sync.
+  if (other.transform.networkView.isMine) {
  // Zeroing velocity first makes the launch the same whatever the incoming speed.
  other.transform.rigidbody.velocity = Vector3.zero;
 	// Upward force uses three quarters of boostPower: 131250 up against 175000 forward at the
 	// defaults, so the launch angle is below 45 degrees.
 	other.transform.rigidbody.AddForce(Vector3.up* maxBoostPower/(100/(boostPower*0.75f)));
 	other.transform.rigidbody.AddForce(mydirection * maxBoostPower/(100/boostPower));
+}
 	GetComponent<AudioSource>().Play();
 
 }

@@ -289,7 +289,7 @@ public class DisplayScoreBalls : MonoBehaviour
                     }
                 }
 				int z = 0;
-                int @as = 0;
+                int @as = -1;
                 i = 0;
                 while (i < this.aShots.Length)
                 {
@@ -319,7 +319,7 @@ public class DisplayScoreBalls : MonoBehaviour
             }
             
             if((myPlayer != null))
-                myPlayer.networkView.RPC("AddToRank", RPCMode.AllBuffered, new object[] { this.myRank });
+                myPlayer.networkView.RPC("AddToRank", RPCMode.All, new object[] { this.myRank });
         }
     }
 

@@ -19,7 +19,7 @@ public class Exitgame : MonoBehaviour
 
     public virtual void OnTriggerEnter(Collider other)
     {
-		if(other.transform.networkView.isMine)
+		if(other.transform.networkView.isMine && this.inGame)
 		{
 			this.inGame = false;
 			this.networkView.RPC("AddPlayerPos", RPCMode.AllBuffered, new object[] { PlayersFinished });

@@ -379,7 +379,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 					this.regMessage = "Please Wait\n... Registering ...";
 					this.state = 21;
 				}
-				if (this.playerName == "Unregistered" && this.UserPassword != this.UserPasswordtest)
+				if (this.UserPassword != this.UserPasswordtest)
 				{
 					this.regMessage = "The two passwords\ndo not match!";
 					this.state = 21;
@@ -1449,6 +1449,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 					UnityEngine.PlayerPrefs.SetString("playerName", this.playerName);
 					UnityEngine.Network.Connect(this.server, this.kPort, this.usrPassword);
 					this.state = 3;
+					break;
 				}
 				else
 				{
@@ -1461,7 +1462,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 						UnityEngine.MasterServer.ClearHostList();
 						try
 						{
-							UnityEngine.MasterServer.RequestHostList(this.gameName + " DevPoints");
+							UnityEngine.MasterServer.RequestHostList(this.gameName + " Dev" + this.gameType);
 						}
 						catch (System.Exception)
 						{

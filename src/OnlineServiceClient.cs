@@ -104,7 +104,7 @@ public class OnlineServiceClient : MonoBehaviour
 	public virtual IEnumerator postToLeaderBoard(object UserName, object GameType, object GameName, object score)
 	{
 		this.plbVerified = 0;
-		this.sToEncrParam = "UserName=" + UserName + "&GameType=" + GameType + "&GameName=" + GameName + "&score=" + score;
+		this.sToEncrParam = "UserName=" + WWW.EscapeURL("" + UserName) + "&GameType=" + GameType + "&GameName=" + GameName + "&score=" + score;
 		this.sEncrParam = this.cryptStr(this.sToEncrParam);
 		this.pLeaderBoard_url_Full = this.pLeaderBoard_url + "?" + WWW.EscapeURL(this.sEncrParam);
 		WWW plbResult = new WWW(this.pLeaderBoard_url_Full);
@@ -125,11 +125,11 @@ public class OnlineServiceClient : MonoBehaviour
 	{
 		if (this.RecID == string.Empty)
 		{
-			this.sToEncrParam = "UserName=" + UserName + "&GameType=" + GameType + "&GameName=" + GameName + "&level=" + levels + datetime + "&RecID=0" + "&AbsoluteURL=" + Application.absoluteURL;
+			this.sToEncrParam = "UserName=" + WWW.EscapeURL("" + UserName) + "&GameType=" + GameType + "&GameName=" + GameName + "&level=" + levels + datetime + "&RecID=0" + "&AbsoluteURL=" + Application.absoluteURL;
 		}
 		else
 		{
-			this.sToEncrParam = "UserName=" + UserName + "&GameType=" + GameType + "&GameName=" + GameName + "&level=" + levels + datetime + "&RecID=" + RecID + "&AbsoluteURL=" + Application.absoluteURL;
+			this.sToEncrParam = "UserName=" + WWW.EscapeURL("" + UserName) + "&GameType=" + GameType + "&GameName=" + GameName + "&level=" + levels + datetime + "&RecID=" + RecID + "&AbsoluteURL=" + Application.absoluteURL;
 		}
 		this.sEncrParam = this.cryptStr(this.sToEncrParam);
 		this.PostPlayed_url_Full = this.PostPlayed_url + "?" + WWW.EscapeURL(this.sEncrParam);
@@ -181,7 +181,7 @@ public class OnlineServiceClient : MonoBehaviour
 	public virtual IEnumerator CheckCredentials(object UserName, object Password)
 	{
 		this.iLogginVerified = 0;
-		this.sToEncrParam = "UserName=" + UserName + "&password=" + Password;
+		this.sToEncrParam = "UserName=" + WWW.EscapeURL("" + UserName) + "&password=" + WWW.EscapeURL("" + Password);
 		this.sEncrParam = this.cryptStr(this.sToEncrParam);
 		this.CheckCredentials_url_Full = this.CheckCredentials_url + "?" + WWW.EscapeURL(this.sEncrParam);
 		WWW LogResult = new WWW(this.CheckCredentials_url_Full);
@@ -217,7 +217,7 @@ public class OnlineServiceClient : MonoBehaviour
 	public virtual IEnumerator Register(object UserName, object password, object emailAddress)
 	{
 		this.iRegVerified = 0;
-		this.sToEncrParam = "UserName=" + UserName + "&password=" + password + "&emailAddress=" + emailAddress + "&AbsoluteURL=" + Application.absoluteURL;
+		this.sToEncrParam = "UserName=" + WWW.EscapeURL("" + UserName) + "&password=" + WWW.EscapeURL("" + password) + "&emailAddress=" + WWW.EscapeURL("" + emailAddress) + "&AbsoluteURL=" + Application.absoluteURL;
 		this.sEncrParam = this.cryptStr(this.sToEncrParam);
 		this.Regestration_url_Full = this.Regestration_url + "?" + WWW.EscapeURL(this.sEncrParam);
 		WWW RegResult = new WWW(this.Regestration_url_Full);
@@ -263,7 +263,7 @@ public class OnlineServiceClient : MonoBehaviour
 	public virtual IEnumerator UpdateCredentials(object oldUserName, object UserName, object oldPassword, object password, object emailAddress)
 	{
 		this.iUpdateCredVerified = 0;
-		this.sToEncrParam = "oldusername=" + oldUserName + "&UserName=" + UserName + "&password=" + password + "&oldpassword=" + oldPassword + "&emailAddress=" + emailAddress;
+		this.sToEncrParam = "oldusername=" + WWW.EscapeURL("" + oldUserName) + "&UserName=" + WWW.EscapeURL("" + UserName) + "&password=" + WWW.EscapeURL("" + password) + "&oldpassword=" + WWW.EscapeURL("" + oldPassword) + "&emailAddress=" + WWW.EscapeURL("" + emailAddress);
 		this.sEncrParam = this.cryptStr(this.sToEncrParam);
 		this.UpdateCred_url_Full = this.UpdateCred_url + "?" + WWW.EscapeURL(this.sEncrParam);
 		WWW UpdateCredResult = new WWW(this.UpdateCred_url_Full);
@@ -285,7 +285,7 @@ public class OnlineServiceClient : MonoBehaviour
 		else
 		{
 			this.iUpdateCredVerified = 2;
-			this.gameObject.guiText.text = "Update Failed: \n" + this.sDecr;
+			this.gameObject.guiText.text = "Update Failed: \n" + UpdateCredResult.error;
 		}
 		yield return null;
 		this.iUpdateCredVerified = 0;
@@ -294,13 +294,14 @@ public class OnlineServiceClient : MonoBehaviour
 	public virtual IEnumerator ForgotPassword(object emailAddress)
 	{
 		this.ifpVerified = 0;
-		this.sToEncrParam = "emailAddress=" + emailAddress;
+		this.sToEncrParam = "emailAddress=" + WWW.EscapeURL("" + emailAddress);
 		this.sEncrParam = this.cryptStr(this.sToEncrParam);
 		this.ForgotPassword_url_Full = this.ForgotPassword_url + "?" + WWW.EscapeURL(this.sEncrParam);
 		WWW fpResult = new WWW(this.ForgotPassword_url_Full);
 		yield return fpResult;
 		if (string.IsNullOrEmpty(fpResult.error))
 		{
+			this.sDecr = fpResult.text;
 			if (fpResult.text.Contains("Profile detail emailed"))
 			{
 				this.ifpVerified = 1;
@@ -315,7 +316,7 @@ public class OnlineServiceClient : MonoBehaviour
 		else
 		{
 			this.ifpVerified = 2;
-			this.gameObject.guiText.text = "Update Failed: \n" + this.sDecr;
+			this.gameObject.guiText.text = "Update Failed: \n" + fpResult.error;
 		}
 		yield return null;
 		this.ifpVerified = 0;
@@ -324,7 +325,7 @@ public class OnlineServiceClient : MonoBehaviour
 	public virtual IEnumerator getLeaderBoard(object GameType, object GameName, object playerName)
 	{
 		this.glbVerified = 0;
-		this.sToEncrParam = "GameType=" + GameType + "&GameName=" + GameName + "&UserName=" + playerName;
+		this.sToEncrParam = "GameType=" + GameType + "&GameName=" + GameName + "&UserName=" + WWW.EscapeURL("" + playerName);
 		this.sEncrParam = this.cryptStr(this.sToEncrParam);
 		this.gLeaderBoard_url_Full = this.gLeaderBoard_url + "?" + WWW.EscapeURL(this.sEncrParam);
 		WWW Result = new WWW(this.gLeaderBoard_url_Full);
@@ -342,6 +343,7 @@ public class OnlineServiceClient : MonoBehaviour
 			this.sName = string.Empty;
 			this.sScore = string.Empty;
 			this.sRankNumber = string.Empty;
+			this.sLeaderBoard = string.Empty;
 			this.iLeaderBoard = rows.Length;
 			for (this.i = 0; this.i < rows.Length - 1; this.i++)
 			{
@@ -349,6 +351,7 @@ public class OnlineServiceClient : MonoBehaviour
 				this.sName += fields[0] + "\n";
 				this.sScore += fields[1] + "\n";
 				this.sRankNumber += (this.i + 1) + "\n";
+				this.sLeaderBoard += (this.i + 1) + " " + fields[0] + " " + fields[1] + "\n";
 			}
 			this.glbVerified = 1;
 			this.gameObject.guiText.text = this.sLeaderBoard;

@@ -22,7 +22,6 @@ public class PlayerData : MonoBehaviour
       {
          PlayerName = (string)RuntimeServices.Coerce(UnityRuntimeServices.GetProperty(Obj1.GetComponent("GUIController2"), "playerName"), typeof(string));
          yield return null;
-         UnityEngine.Random.seed = 1000;
          PlayerId = UnityEngine.Random.Range(1, 4000);   
          _name = PlayerName;
          networkView.RPC("SetData", RPCMode.OthersBuffered, _name, PlayerId, noPoints, level, noShots, Rank);

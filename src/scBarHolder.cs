@@ -42,7 +42,7 @@ bool clickstep = true;
 			return;
 	timeLeft = updateInterval*0.001f;
 	if (Screen.lockCursor == clickstep) {
-	this.guiTexture.pixelInset = new Rect(Xmin,Ymin,Xmax,Ymax);
+	this.guiTexture.pixelInset = new Rect(Xmin,Ymin,Xmax-Xmin,Ymax-Ymin);
 	} else {
 		this.guiTexture.pixelInset = new Rect(0,0,0,0);
 	}

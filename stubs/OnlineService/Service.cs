@@ -1,7 +1,8 @@
 // Stand-in for the game's web service: users (name, password, email), played games with their
 // RecID, and leader-board totals per game type, kept in memory. It listens on localhost at a port
 // that is a setting and answers with the phrases that the game's OnlineServiceClient tests for.
-// Queries come XORed with 5 and URL-escaped (a protocol encoding); /addscore takes a plain query.
+// Queries come XORed with 5 and URL-escaped (a protocol encoding), their values escaped within;
+// /addscore takes a plain query.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -58,7 +59,7 @@ namespace OnlineService
 			foreach (string pair in query.Split('&'))
 			{
 				int i = pair.IndexOf('=');
-				if (i > 0) f[pair.Substring(0, i)] = pair.Substring(i + 1);
+				if (i > 0) f[pair.Substring(0, i)] = Uri.UnescapeDataString(pair.Substring(i + 1));
 			}
 			return f;
 		}
@@ -74,7 +75,7 @@ namespace OnlineService
 			int q = rawUrl.IndexOf('?');
 			string path = (q < 0 ? rawUrl : rawUrl.Substring(0, q)).Trim('/');
 			string query = q < 0 ? "" : rawUrl.Substring(q + 1);
-			Dictionary<string, string> f = Fields(path == "addscore" ? Uri.UnescapeDataString(query) : Decode(query));
+			Dictionary<string, string> f = Fields(path == "addscore" ? query : Decode(query));
 			string Get(string key) { return f.TryGetValue(key, out string v) ? v : ""; }
 			lock (users)
 			{

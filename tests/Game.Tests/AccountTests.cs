@@ -29,7 +29,9 @@ public class AccountTests : System.IDisposable
 		Play.Shows("button: Register", "field 5: other@mail.org");
 		Play.Do("type 1 bo,b", "type 5 bob@mail.org", "click Register");
 		Play.Shows("box: You may not use ',' or '|' |  in your user name!");
-		Play.Do("click Back", "type 1 ann", "click Register", "wait 0.5");
+		Play.Do("click Back", "type 1 bob", "type 3 other", "click Register");
+		Play.Shows("box: The two passwords | do not match!");
+		Play.Do("click Back", "type 1 ann", "type 3 pw", "click Register", "wait 0.5");
 		Play.Shows("box: The User Name you chose |  has allready been used!");
 	}
 
@@ -89,6 +91,7 @@ public class AccountTests : System.IDisposable
 		Play.Do("click Skip", "click Start", "click Leader Board", "click Game Type", "click View Leader Board", "wait 0.5");
 		Play.Shows("box: The All Time World Wide | 'Shots' Leader Board", "label: Rank: | ------ | 1 | 2 | ",
 			"label: User Name: | ------------------------ | cy | ann | ", "label: Score: | ----------- | 5 | 3 | ");
+		Assert.Equal("1 cy 5\n2 ann 3\n", Play.Find<GUIText>("/ConnectionGUI").text);
 		Play.Do("click Back", "click Game Type");
 		Play.Shows("button: Game Type: Levels");
 		Play.Do("click Game Type");

@@ -61,10 +61,31 @@ public class MultiplayerTests : IDisposable
 		Play.Shows("label: Can't find a 2 player game ...");
 		Play.Do("click Start a game");
 		Play.Until(() => Play.Screen.Contains("Number of players 1/2"));
+		Host("Points", 2);
 		peer.Do("click Skip", "click Start", "click Quick Game", "click Max Players", "click Search For Game");
 		Play.Until(() => ConsolePlayer.Screen.Contains("label:  Number of players 2/2"));
 		peer.WaitFor("Number of players 2/2");
 		Assert.Equal(NetworkPeerType.Server, Network.peerType);
+	}
+
+	/// <summary>Lists another open host of the game type for one player of a limit in the host registry.</summary>
+	static void Host(string gameType, int limit)
+	{
+		System.IO.Directory.CreateDirectory(Play.Hosts);
+		System.IO.File.WriteAllLines(System.IO.Path.Combine(Play.Hosts, Environment.ProcessId + "-" + gameType + limit + ".host"),
+			new[] { "Ball Game Dev" + gameType, "other", gameType, "1", limit.ToString(), "1", "False" });
+	}
+
+	[Fact]
+	public void AQuickSearchKeepsToItsGameType()
+	{
+		Host("Shots", 3);
+		Host("Points", 3);
+		Play.Do("click Skip", "click Start", "click Quick Game", "click Max Players", "click Game Type", "click Search For Game", "wait 2");
+		peer.Do("click Skip", "click Start", "click Quick Game", "click Max Players", "click Game Type", "click Search For Game", "wait 5.5", "click Start a game");
+		peer.WaitFor("Number of players 1/2");
+		Play.Until(() => ConsolePlayer.Screen.Contains("label:  Number of players 2/2"));
+		Assert.Equal(NetworkPeerType.Client, Network.peerType);
 	}
 
 	[Fact]
@@ -83,6 +104,8 @@ public class MultiplayerTests : IDisposable
 		Play.Until(() => Play.Screen.Contains("Name: Joiny") && Play.Screen.Contains("Name :Hosty"));
 		Input.held.Remove("Show Scores");
 		Play.Until(() => GameObject.Find("/GUI/txScoreBalls").GetComponent<DisplayScoreBalls>().playerCount == 2);
+		PlayerData[] data = (PlayerData[])UnityEngine.Object.FindObjectsOfType(typeof(PlayerData));
+		Assert.NotEqual(data[0].PlayerId, data[1].PlayerId);
 
 		peer.Do("type 1 hi from host", "key Return");
 		Play.Until(() => ConsolePlayer.Screen.Contains("label: : hi from host"));

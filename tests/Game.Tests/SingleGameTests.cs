@@ -7,10 +7,10 @@ public class SingleGameTests
 	GameObject ball;
 	PlayerData data;
 
-	void StartGame(string url = "http://localhost:9/")
+	void StartGame(string url = "http://localhost:9/", bool shots = false)
 	{
 		Play.Start(url);
-		Play.Do("click Skip", "type 1 Solo", "click Start", "click Quick Game", "click Start Game", "wait 0.1");
+		Play.Do("click Skip", "type 1 Solo", "click Start", "click Quick Game", shots ? "click Game Type" : "wait 0", "click Start Game", "wait 0.1");
 		Play.Shows("label:  Number of players 1/1", "button: Start Game");
 		Play.Do("click Start Game", "wait 0.5");
 		ball = GameObject.FindWithTag("Player");
@@ -33,6 +33,10 @@ public class SingleGameTests
 		Assert.False(((Behaviour)ball.GetComponent("NetworkRigidbody")).enabled);
 		Assert.Same(ball.transform, Play.Find<MouseOrbit>("/Main Camera Left").target);
 		Assert.Contains("UserName=Unregistered&GameType=Points", Play.Find<OnlineServiceClient>("/ConnectionGUI").sToEncrParam);
+		System.Collections.ICollection buffered = (System.Collections.ICollection)typeof(Network).GetField("buffer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+		int count = buffered.Count;
+		Play.Do("wait 3");
+		Assert.Equal(count, buffered.Count);
 	}
 
 	[Fact]
@@ -40,6 +44,7 @@ public class SingleGameTests
 	{
 		StartGame();
 		Play.Do("wait 2");
+		Assert.Equal(new Rect(15, 15, 30, 147), Play.Find<GUITexture>("/PowerBar/BarHolder").pixelInset);
 		Vector3 start = ball.transform.position;
 		Input.held.Add("Bowl");
 		Play.Do("wait 1");
@@ -131,6 +136,14 @@ public class SingleGameTests
 		Assert.Equal(1, hud.myRank);
 		Texture2D dest = (Texture2D)GameObject.Find("/GUI/txScoreBalls/txPointsBall").guiTexture.texture;
 		Assert.Equal(1, dest.GetPixels(0, 0, 20, 20, 0)[0].r);
+	}
+
+	[Fact]
+	public void InAShotsGameTheFewestShotsRankFirst()
+	{
+		StartGame(shots: true);
+		Play.Do("wait 1.5");
+		Assert.Equal(1, GameObject.Find("/GUI/txScoreBalls").GetComponent<DisplayScoreBalls>().myRank);
 	}
 
 	[Fact]
