@@ -88,7 +88,7 @@ namespace UnityEngine
 		static List<Peer> peers = new List<Peer>();
 		static ConcurrentQueue<Tuple<Peer, byte[]>> inbox = new ConcurrentQueue<Tuple<Peer, byte[]>>();
 		static List<Tuple<Peer, object[]>> waiting = new List<Tuple<Peer, object[]>>();
-		static List<Tuple<NetworkPlayer, string, byte[]>> buffer = new List<Tuple<NetworkPlayer, string, byte[]>>();
+		internal static List<Tuple<NetworkPlayer, string, byte[]>> buffer = new List<Tuple<NetworkPlayer, string, byte[]>>();
 		static List<Tuple<GameObject, NetworkPlayer>> instantiated = new List<Tuple<GameObject, NetworkPlayer>>();
 		static List<Action> events = new List<Action>();
 		static int nextPlayer, nextView;

@@ -33,10 +33,9 @@ public class SingleGameTests
 		Assert.False(((Behaviour)ball.GetComponent("NetworkRigidbody")).enabled);
 		Assert.Same(ball.transform, Play.Find<MouseOrbit>("/Main Camera Left").target);
 		Assert.Contains("UserName=Unregistered&GameType=Points", Play.Find<OnlineServiceClient>("/ConnectionGUI").sToEncrParam);
-		System.Collections.ICollection buffered = (System.Collections.ICollection)typeof(Network).GetField("buffer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
-		int count = buffered.Count;
+		int count = Network.buffer.Count;
 		Play.Do("wait 3");
-		Assert.Equal(count, buffered.Count);
+		Assert.Equal(count, Network.buffer.Count);
 	}
 
 	[Fact]
