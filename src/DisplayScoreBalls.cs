@@ -83,18 +83,18 @@ public class DisplayScoreBalls : MonoBehaviour
         if(Obj1 == null)
             Obj1 = GameObject.Find("/ConnectionGUI");
 		if(Obj1 != null)
-            this.gameType = (string)UnityScript.Lang.UnityRuntimeServices.GetProperty((object)Obj1.GetComponent("GUIController2"), "gameType");
+            this.gameType = (string)UnityScript.Lang.UnityRuntimeServices.GetProperty(Obj1.GetComponent("GUIController2"), "gameType");
 		if(Obj2 == null)
             Obj2 = GameObject.Find("Levels/Level1old/Plane");
 		if(Obj2 != null)
 		{
-            this.inGame = (bool)UnityScript.Lang.UnityRuntimeServices.GetProperty((object)Obj2.GetComponent("Exitgame"), "inGame");
-            this.PlayersFinished = (int)UnityScript.Lang.UnityRuntimeServices.GetProperty((object)Obj2.GetComponent("Exitgame"), "PlayersFinished");
+            this.inGame = (bool)UnityScript.Lang.UnityRuntimeServices.GetProperty(Obj2.GetComponent("Exitgame"), "inGame");
+            this.PlayersFinished = (int)UnityScript.Lang.UnityRuntimeServices.GetProperty(Obj2.GetComponent("Exitgame"), "PlayersFinished");
         }
 		this.timeLeft -= Time.deltaTime;
         if(this.timeLeft <= 0 || this.playerDataList.length == 0)
         {
-            this.playerDataList = (UnityScript.Lang.Array)(System.Array)UnityEngine.Object.FindObjectsOfType(typeof(PlayerData));
+            this.playerDataList = (UnityScript.Lang.Array)UnityEngine.Object.FindObjectsOfType(typeof(PlayerData));
 			this.timeLeft = this.updateInterval * 0.001f;
 
             GUI.skin = this.skin;
@@ -136,31 +136,31 @@ public class DisplayScoreBalls : MonoBehaviour
                 {
                     this.maxPoints = player.noPoints;
                     this.maxPName.Clear();
-                    this.maxPName.Add((object)player._name);
+                    this.maxPName.Add(player._name);
                 }
                 else if(this.maxPoints == player.noPoints)
                 {
-                    this.maxPName.Add((object)player._name);
+                    this.maxPName.Add(player._name);
                 }
                 if(this.maxLevel < player.level)
                 {
                     this.maxLevel = player.level;
                     this.maxLName.Clear();
-                    this.maxLName.Add((object)player._name);
+                    this.maxLName.Add(player._name);
                 }
                 else if(this.maxLevel == player.level)
                 {
-                    this.maxLName.Add((object)player._name);
+                    this.maxLName.Add(player._name);
                 }
                 if(player.noShots < this.maxShots)
                 {
                     this.maxShots = player.noShots;
                     this.maxSName.Clear();
-                    this.maxSName.Add((object)player._name);
+                    this.maxSName.Add(player._name);
                 }
                 else if(this.maxShots == player.noShots)
                 {
-                    this.maxSName.Add((object)player._name);
+                    this.maxSName.Add(player._name);
                 }
 				if((player != null) && player.networkView.isMine)
                 {

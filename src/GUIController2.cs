@@ -104,7 +104,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 		int i = 0;
 		for (int len = gameObjects.Length; i < len; i++)
 		{
-			(gameObjects[i] as UnityEngine.GameObject).SendMessage("OnNetworkLoadedLevel", UnityEngine.SendMessageOptions.DontRequireReceiver);
+			gameObjects[i].SendMessage("OnNetworkLoadedLevel", UnityEngine.SendMessageOptions.DontRequireReceiver);
 		}
 		this.networkView.RPC("AddOnPlayerConnected", UnityEngine.RPCMode.AllBuffered, new object[]
 		{
@@ -296,7 +296,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 		UnityEngine.HostData[] ls = UnityEngine.MasterServer.PollHostList();
 		string nss = string.Empty;
 		this.transform.localScale = UnityEngine.Vector3.one * 0f;
-		UnityEngine.GUI.BeginGroup(new UnityEngine.Rect((float)(UnityEngine.Screen.width / 2 - 150), (float)(UnityEngine.Screen.height / 2 - 200), 300f, 400f));
+		UnityEngine.GUI.BeginGroup(new UnityEngine.Rect(UnityEngine.Screen.width / 2 - 150, UnityEngine.Screen.height / 2 - 200, 300f, 400f));
 		UnityEngine.GUI.skin = this.skin;
 		if (!this.LogedIn)
 		{
@@ -807,7 +807,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 							{
 								this.bsentScore = true;
 								this.SendScore = this.connectedPlayers - this.NoDisconectedPlayers + 1 - array[num].Rank;
-								UnityScript.Lang.UnityRuntimeServices.Invoke(this.otherScript, "postToLeaderBoard", new object[] { this.playerName, this.gameType.ToString(), "KinetXsphere", this.SendScore }, typeof(UnityEngine.MonoBehaviour));
+								UnityScript.Lang.UnityRuntimeServices.Invoke(this.otherScript, "postToLeaderBoard", new object[] { this.playerName, this.gameType, "KinetXsphere", this.SendScore }, typeof(UnityEngine.MonoBehaviour));
 							}
 						}
 					}
@@ -922,7 +922,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 								}
 							}
 							UnityEngine.GUI.Box(new UnityEngine.Rect(40f, 100f, 200f, 220f), nss + " !\n Your Score For This Game !\n-----------------");
-							UnityEngine.GUILayout.BeginArea(new UnityEngine.Rect(25f, 140f, 330f, (float)UnityEngine.Screen.height - 80f));
+							UnityEngine.GUILayout.BeginArea(new UnityEngine.Rect(25f, 140f, 330f, UnityEngine.Screen.height - 80f));
 							UnityEngine.GUILayout.Space(15f);
 							this.scrlPos = UnityEngine.GUILayout.BeginScrollView(this.scrlPos, new UnityEngine.GUILayoutOption[0]);
 							UnityEngine.GUILayout.Label(this.scoretext, new UnityEngine.GUILayoutOption[0]);
@@ -936,7 +936,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 						else
 						{
 							UnityEngine.GUI.Box(new UnityEngine.Rect(40f, 100f, 200f, 220f), this.ScorBordMessage);
-							UnityEngine.GUILayout.BeginArea(new UnityEngine.Rect(25f, 140f, 330f, (float)UnityEngine.Screen.height - 80f));
+							UnityEngine.GUILayout.BeginArea(new UnityEngine.Rect(25f, 140f, 330f, UnityEngine.Screen.height - 80f));
 							UnityEngine.GUILayout.Space(15f);
 							this.scrlPos = UnityEngine.GUILayout.BeginScrollView(this.scrlPos, new UnityEngine.GUILayoutOption[0]);
 							this.scoretext = string.Empty;
@@ -1107,7 +1107,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 							}
 						}
 						UnityEngine.GUI.Box(new UnityEngine.Rect(40f, 110f, 200f, 165f), nss + " !\n Your Score For This Game !\n-----------------");
-						UnityEngine.GUILayout.BeginArea(new UnityEngine.Rect(25f, 150f, 300f, (float)UnityEngine.Screen.height - 80f));
+						UnityEngine.GUILayout.BeginArea(new UnityEngine.Rect(25f, 150f, 300f, UnityEngine.Screen.height - 80f));
 						UnityEngine.GUILayout.Space(15f);
 						this.scrlPos = UnityEngine.GUILayout.BeginScrollView(this.scrlPos, new UnityEngine.GUILayoutOption[0]);
 						UnityEngine.GUILayout.Label(this.scoretext, new UnityEngine.GUILayoutOption[0]);
@@ -1121,7 +1121,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 					else
 					{
 						UnityEngine.GUI.Box(new UnityEngine.Rect(40f, 110f, 200f, 175f), this.ScorBordMessage);
-						UnityEngine.GUILayout.BeginArea(new UnityEngine.Rect(25f, 150f, 330f, (float)UnityEngine.Screen.height - 80f));
+						UnityEngine.GUILayout.BeginArea(new UnityEngine.Rect(25f, 150f, 330f, UnityEngine.Screen.height - 80f));
 						UnityEngine.GUILayout.Space(15f);
 						this.scrlPos = UnityEngine.GUILayout.BeginScrollView(this.scrlPos, new UnityEngine.GUILayoutOption[0]);
 						this.scoretext = string.Empty;

@@ -21,7 +21,7 @@ public class HighScore : UnityEngine.MonoBehaviour
 		// Values are joined as given, so the Update call yields addScoreUrl +
 		// "?UserName=SamplePlayer&GameType=Points&GameName=KinetXsphere&score=1861". Each call
 		// overwrites highscore_url.
-		this.highscore_url = (System.String) ((System.Object) (Boo.Lang.Runtime.RuntimeServices.Coerce((System.Object) (Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.addScoreUrl, "?"), "UserName="), UserName), (System.Object) "&GameType="), GameType), (System.Object) "&GameName="), GameName), (System.Object) "&score="), score)), typeof(System.String))));
+		this.highscore_url = this.addScoreUrl + "?" + "UserName=" + UserName + "&GameType=" + GameType + "&GameName=" + GameName + "&score=" + score;
 		UnityEngine.WWW hs_post = new UnityEngine.WWW(this.highscore_url);
 		// Suspends the coroutine until the request finishes, so error is read only after
 		// completion.
@@ -29,13 +29,13 @@ public class HighScore : UnityEngine.MonoBehaviour
 		// A null or empty error counts as success.
 		if (!System.String.IsNullOrEmpty(hs_post.error))
 		{
-			UnityEngine.MonoBehaviour.print(Boo.Lang.Runtime.RuntimeServices.op_Addition("There was an error posting the score: ", hs_post.error));
+			UnityEngine.MonoBehaviour.print("There was an error posting the score: " + hs_post.error);
 			// Requires a GUIText on this GameObject; both outcomes show the request address first.
-			this.gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.highscore_url, "\n"), "There was an error posting the score: "), hs_post.error);
+			this.gameObject.guiText.text = this.highscore_url + "\n" + "There was an error posting the score: " + hs_post.error;
 		}
 		else
 		{
-			this.gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.highscore_url, "\n"), "It worked!!!! ");
+			this.gameObject.guiText.text = this.highscore_url + "\n" + "It worked!!!! ";
 		}
 		yield break;
 	}
@@ -51,7 +51,7 @@ public class HighScore : UnityEngine.MonoBehaviour
 		// earlier one is pending.
 		if (UnityEngine.Input.GetButtonUp("Bowl"))
 		{
-			this.StartCoroutine(this.postScore((System.Object) "SamplePlayer", (System.Object) "Points", (System.Object) "KinetXsphere", (System.Object) "1861"));
+			this.StartCoroutine(this.postScore("SamplePlayer", "Points", "KinetXsphere", "1861"));
 		}
 	}
 

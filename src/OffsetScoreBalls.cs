@@ -33,7 +33,7 @@ public class OffsetScoreBalls : MonoBehaviour
             GUI.skin = this.skin;
             if(Network.peerType != NetworkPeerType.Disconnected)
             {
-                GameObject go = GameObject.Find("/GUI/txScoreBalls") as GameObject;
+                GameObject go = GameObject.Find("/GUI/txScoreBalls");
                 if(go != null)
                 {
                     transform.position = Vector3.zero;

@@ -53,10 +53,10 @@ public class PowerUpTrigger : MonoBehaviour
             bool canUpdate = false;
             if(this.Obj1 != null)
             {
-                gameType = UnityScript.Lang.UnityRuntimeServices.GetProperty((object)this.Obj1.GetComponent("GUIController2"), "gameType");
-                playerName = UnityScript.Lang.UnityRuntimeServices.GetProperty((object)this.Obj1.GetComponent("GUIController2"), "playerName");
+                gameType = UnityScript.Lang.UnityRuntimeServices.GetProperty(this.Obj1.GetComponent("GUIController2"), "gameType");
+                playerName = UnityScript.Lang.UnityRuntimeServices.GetProperty(this.Obj1.GetComponent("GUIController2"), "playerName");
                 lr = this.Obj1.GetComponent("OnlineServiceClient");
-                canUpdate = (bool)UnityScript.Lang.UnityRuntimeServices.GetProperty((object)this.Obj1.GetComponent("GUIController2"), "canUpdateProfile");
+                canUpdate = (bool)UnityScript.Lang.UnityRuntimeServices.GetProperty(this.Obj1.GetComponent("GUIController2"), "canUpdateProfile");
             }
             this.networkView.RPC("FireWorks", RPCMode.All, new object[] { true });
             this.RemainingValue = this.PUDCO.Value;
@@ -69,24 +69,24 @@ public class PowerUpTrigger : MonoBehaviour
                     string dateStamp = "&Year=" + DateTime.Now.Year + "&Month=" + DateTime.Now.Month + "&Day=" + DateTime.Now.Day + "&Hour=" + DateTime.Now.Hour + "&Minute=" + DateTime.Now.Minute + "&Second=" + DateTime.Now.Second;
                     if(canUpdate)
                     {
-                        UnityScript.Lang.UnityRuntimeServices.Invoke((object)lr, "PostPlayed", new object[] { playerName, gameType, "KinetXsphere", playerDataObj[i].level, dateStamp }, typeof(UnityEngine.MonoBehaviour));
+                        UnityScript.Lang.UnityRuntimeServices.Invoke(lr, "PostPlayed", new object[] { playerName, gameType, "KinetXsphere", playerDataObj[i].level, dateStamp }, typeof(UnityEngine.MonoBehaviour));
                     }
                     else
                     {
-                        UnityScript.Lang.UnityRuntimeServices.Invoke((object)lr, "PostPlayed", new object[] { "Unregistered", gameType, "KinetXsphere", playerDataObj[i].level, dateStamp }, typeof(UnityEngine.MonoBehaviour));
+                        UnityScript.Lang.UnityRuntimeServices.Invoke(lr, "PostPlayed", new object[] { "Unregistered", gameType, "KinetXsphere", playerDataObj[i].level, dateStamp }, typeof(UnityEngine.MonoBehaviour));
                     }
                 }
             }
 			int points = (int)this.RemainingValue;
 			this.PlayerDataObj.networkView.RPC("AddToScore", RPCMode.All, new object[] { points });
 			this.PlayerDataObj.networkView.RPC("AddToLevel", RPCMode.All, new object[] { 1 });
-			this.PowerUpComponent = (PowerUpData)this.transform.GetComponentInChildren(typeof(PowerUpData));
+			this.PowerUpComponent = this.transform.GetComponentInChildren(typeof(PowerUpData));
 			this.RemainingValue -= this.Value * 0.25f;
 			this.PowerUpComponent.networkView.RPC("SetValue", RPCMode.All, new object[] { this.RemainingValue });
             if(this.ConnectionGuiObject == null)
                 this.ConnectionGuiObject = GameObject.Find("/ConnectionGUI");
             if(this.ConnectionGuiObject != null)
-                Boo.Lang.Runtime.RuntimeServices.SetProperty((object)this.ConnectionGuiObject.GetComponent("GUIController2"), "restartPoint", (object)new Vector3(this.transform.position.x, this.transform.position.y - 20, this.transform.position.z));
+                Boo.Lang.Runtime.RuntimeServices.SetProperty(this.ConnectionGuiObject.GetComponent("GUIController2"), "restartPoint", new Vector3(this.transform.position.x, this.transform.position.y - 20, this.transform.position.z));
         }
     }
 
@@ -101,7 +101,7 @@ public class PowerUpTrigger : MonoBehaviour
             this.Obj1 = GameObject.Find("/ConnectionGUI");
         if(this.Obj1 != null)
         {
-            this.FXSlider = (float)UnityScript.Lang.UnityRuntimeServices.GetProperty((object)this.Obj1.GetComponent("GUIController2"), "FXSlider");
+            this.FXSlider = (float)UnityScript.Lang.UnityRuntimeServices.GetProperty(this.Obj1.GetComponent("GUIController2"), "FXSlider");
             this.audio.volume = this.FXSlider;
         }
         this.audio.Play();

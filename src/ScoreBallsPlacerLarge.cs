@@ -32,7 +32,7 @@ public class ScoreBallsPlacerLarge : MonoBehaviour
             GUI.skin = this.skin;
             if(Network.peerType != NetworkPeerType.Disconnected)
             {
-                GameObject go = GameObject.Find("/GUI/txScoreBalls") as GameObject;
+                GameObject go = GameObject.Find("/GUI/txScoreBalls");
                 if(go != null)
                 {
 					Rect inset = this.guiTexture.pixelInset;

@@ -31,7 +31,7 @@ public class ScoreBallsPlacerSmall : MonoBehaviour
             GUI.skin = this.skin;
             if(Network.peerType != NetworkPeerType.Disconnected)
             {
-                GameObject go = GameObject.Find("/GUI/txScoreBalls") as GameObject;
+                GameObject go = GameObject.Find("/GUI/txScoreBalls");
                 if(go != null)
                 {
                     transform.position = Vector3.zero;

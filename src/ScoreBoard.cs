@@ -30,7 +30,7 @@ public class ScoreBoard : MonoBehaviour
         this.timeLeft = 0;
         this.ConnectionGui = GameObject.Find("ConnectionGUI");
         this.scGUIController2 = this.ConnectionGui.GetComponent("GUIController2");
-        this.dsgGameType = UnityScript.Lang.UnityRuntimeServices.GetProperty((object)this.scGUIController2, "gameType");
+        this.dsgGameType = UnityScript.Lang.UnityRuntimeServices.GetProperty(this.scGUIController2, "gameType");
     }
 
     public virtual void OnNetworkLoadedLevel()
@@ -61,7 +61,7 @@ public class ScoreBoard : MonoBehaviour
             this.timeLeft -= Time.deltaTime;
             if(this.timeLeft <= 0)
             {
-                this.dsbConnectedPlayers = (int)UnityScript.Lang.UnityRuntimeServices.GetProperty((object)this.scGUIController2, "connectedPlayers");
+                this.dsbConnectedPlayers = (int)UnityScript.Lang.UnityRuntimeServices.GetProperty(this.scGUIController2, "connectedPlayers");
                 this.timeLeft = this.updateInterval * 0.001f;
                 this.scoretext = "       Game Type: " + this.dsgGameType + "\n";
                 this.scoretext = this.scoretext + ("_____________________" + "\n");

@@ -12,7 +12,7 @@ public class SmoothFollow : MonoBehaviour
    public float rotationDamping = 3f;
    
    public virtual void LateUpdate(){
-   	if (!(bool)target){
+   	if (!target){
    		return;
       }
    	float wantedRotationAngle = target.eulerAngles.y;

@@ -22,7 +22,7 @@ public class SmoothLookAt : MonoBehaviour
    }
    
    public virtual void Start(){
-      if ((bool)rigidbody){
+      if (rigidbody){
          rigidbody.freezeRotation = true;
       }
    }

@@ -53,7 +53,7 @@ public class scPowerUp : MonoBehaviour
       int points = (int)RemainingValue;
       PlayerDataObj.networkView.RPC("AddToScore", RPCMode.All, points);
       
-      ChildPowerUp = (PowerUpData) transform.parent.transform.GetComponentInChildren(typeof(PowerUpData));
+      ChildPowerUp = transform.parent.transform.GetComponentInChildren(typeof(PowerUpData));
       RemainingValue -= Value * .25f;
       ChildPowerUp.networkView.RPC("SetValue", RPCMode.All, RemainingValue);
       ChildPowerUp.networkView.RPC("CheckToDisableCollider", RPCMode.All, RemainingValue);
