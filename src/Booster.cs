@@ -22,9 +22,8 @@ if (Obj1 == null)
 		
 		if(Obj1 != null)
 		{
-		    object savedFXSlider = ((GUIController2)Obj1.GetComponent("GUIController2")).FXSlider;
 			// Sound volume follows the FX slider of the connection GUI.
-			GetComponent<AudioSource>().volume = System.Convert.ToSingle(savedFXSlider);
+			GetComponent<AudioSource>().volume = ((GUIController2)Obj1.GetComponent("GUIController2")).FXSlider;
 			}
     
   Vector3 mydirection = Camera.main.transform.forward;

@@ -17,8 +17,7 @@ public void Start(){
     
 }
 public void Update(){
-		object savedFXSlider = ((GUIController2)Obj1.GetComponent("GUIController2")).FXSlider;
-			GetComponent<AudioSource>().volume = System.Convert.ToSingle(savedFXSlider);
+			GetComponent<AudioSource>().volume = ((GUIController2)Obj1.GetComponent("GUIController2")).FXSlider;
 }
 
 public void OnTriggerEnter (Collider other){

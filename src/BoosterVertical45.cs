@@ -27,8 +27,7 @@ if (Obj1 == null)
 		
 		if(Obj1 != null)
 		{
-		    object savedFXSlider = ((GUIController2)Obj1.GetComponent("GUIController2")).FXSlider;
-			GetComponent<AudioSource>().volume = System.Convert.ToSingle(savedFXSlider);
+			GetComponent<AudioSource>().volume = ((GUIController2)Obj1.GetComponent("GUIController2")).FXSlider;
 			}
     
    // The forward push follows the main camera's view direction.

@@ -79,7 +79,6 @@ public class DisplayScoreBalls : MonoBehaviour
         int num1;
         bool flag;
         string str;
-        string str2;
         if(Obj1 == null)
             Obj1 = GameObject.Find("/ConnectionGUI");
 		if(Obj1 != null)
@@ -118,7 +117,6 @@ public class DisplayScoreBalls : MonoBehaviour
 			this.aPoints = new int[4];
             this.aShots = new int[4];
             this.aRanks = new int[4];
-			this.aShots = new int[4];
 			this.aNames = new string[4];
             this.aIDs = new int[4];
             if(!this.inGame && PlayerPos != this.myRank)
@@ -184,13 +182,10 @@ public class DisplayScoreBalls : MonoBehaviour
                         {
                             str = this.aNames[i + 1];
                             int x = this.aPoints[i + 1];
-                            str2 = this.aNames[i + 1];
                             this.aNames[i + 1] = this.aNames[i];
 							this.aPoints[i + 1] = this.aPoints[i];
-                            this.aNames[i + 1] = this.aNames[i];
                             this.aNames[i] = str;
                             this.aPoints[i] = x;
-                            this.aNames[i] = str2;
                             flag = true;
                         }
                         i += 1;
@@ -230,13 +225,10 @@ public class DisplayScoreBalls : MonoBehaviour
                         {
                             str = this.aNames[i + 1];
                             int x = this.aLevel[i + 1];
-                            str2 = this.aNames[i + 1];
                             this.aNames[i + 1] = this.aNames[i];
                             this.aLevel[i + 1] = this.aLevel[i];
-                            this.aNames[i + 1] = this.aNames[i];
                             this.aNames[i] = str;
                             this.aLevel[i] = x;
-                            this.aNames[i] = str2;
                             flag = true;
                         }
                         i += 1;
@@ -276,13 +268,10 @@ public class DisplayScoreBalls : MonoBehaviour
                         {
                             str = this.aNames[i + 1];
                             int x = this.aShots[i + 1];
-                            str2 = this.aNames[i + 1];
                             this.aNames[i + 1] = this.aNames[i];
                             this.aShots[i + 1] = this.aShots[i];
-                            this.aNames[i + 1] = this.aNames[i];
                             this.aNames[i] = str;
                             this.aShots[i] = x;
-                            this.aNames[i] = str2;
                             flag = true;
                         }
                         i += 1;

@@ -218,11 +218,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 		}
 		UnityEngine.Object.DontDestroyOnLoad(this);
 		this.blResetBall = 0;
-		UnityEngine.GameObject obj = null;
-		if (obj == null)
-		{
-			obj = UnityEngine.GameObject.Find("/SpawnBall");
-		}
+		UnityEngine.GameObject obj = UnityEngine.GameObject.Find("/SpawnBall");
 		if (obj != null)
 		{
 			this.restartPoint = obj.transform.position;
@@ -288,7 +284,6 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 
 	public virtual void OnGUI()
 	{
-		bool bisou = true;
 		if (UnityEngine.GameObject.FindWithTag("NewMenu") != this.gameObject)
 		{
 			UnityEngine.Object.Destroy(UnityEngine.GameObject.FindWithTag("NewMenu"));
@@ -412,7 +407,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 			{
 				UnityEngine.PlayerPrefs.SetString("playerName", this.playerName);
 				UnityEngine.PlayerPrefs.SetString("UserEmailAddress", this.UserEmailAddress);
-				if (this.tbRememberPassword == bisou)
+				if (this.tbRememberPassword)
 				{
 					this.sRememberPassword = "true";
 					UnityEngine.PlayerPrefs.SetString("UserPassword", this.UserPassword);
@@ -447,7 +442,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 			{
 				UnityEngine.PlayerPrefs.SetString("playerName", this.playerName);
 				UnityEngine.PlayerPrefs.SetString("UserEmailAddress", this.UserEmailAddress);
-				if (this.tbRememberPassword == bisou)
+				if (this.tbRememberPassword)
 				{
 					this.sRememberPassword = "true";
 					UnityEngine.PlayerPrefs.SetString("UserPassword", this.UserPassword);
@@ -696,7 +691,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 			UnityEngine.GUI.Label(new UnityEngine.Rect(20f, 100f, 150f, 50f), "Server Name:");
 			this.serverName = UnityEngine.GUI.TextField(new UnityEngine.Rect(150f, 100f, 130f, 30f), this.serverName);
 			this.shouldRequirePassword = true;
-			if (this.shouldRequirePassword == bisou)
+			if (this.shouldRequirePassword)
 			{
 				UnityEngine.GUI.Label(new UnityEngine.Rect(20f, 130f, 150f, 50f), "Server Password:");
 				this.password = UnityEngine.GUI.TextField(new UnityEngine.Rect(150f, 130f, 130f, 30f), this.password);
@@ -1390,8 +1385,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 			case 8:
 				UnityEngine.Screen.showCursor = true;
 				UnityEngine.Screen.lockCursor = false;
-				string text3 = null;
-				text3 = "\n ";
+				string text3 = "\n ";
 				if (this.natCapable == UnityEngine.ConnectionTesterStatus.PrivateIPHasNATPunchThrough)
 				{
 					if (this.doneProbingPublicIP)
@@ -1652,11 +1646,10 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 			this.scrollPos = UnityEngine.GUILayout.BeginScrollView(this.scrollPos, new UnityEngine.GUILayoutOption[0]);
 			foreach (UnityEngine.HostData data2 in ls)
 			{
-				if (data2.passwordProtected == bisou && data2.gameName == this.serverName)
+				if (data2.passwordProtected && data2.gameName == this.serverName)
 				{
-					string text4 = null;
 					UnityEngine.GUI.Label(new UnityEngine.Rect(30f, 90f, 280f, 80f), "Is this your game :");
-					text4 = "\n" + "      Server Name: " + data2.gameName + "\n ";
+					string text4 = "\n" + "      Server Name: " + data2.gameName + "\n ";
 					text4 += "     IP: ";
 					string[] ip2 = data2.ip;
 					int j = 0;

@@ -26,18 +26,18 @@ public class Hitsound : MonoBehaviour
          
       if (hitsound != null)
       {
-         object getHitsound = ((Sound)hitsound.GetComponent("Sound")).hitSomeObj;
-         object HitVolume = ((Sound)hitsound.GetComponent("Sound")).HitVolume;
+         bool hitSomeObj = ((Sound)hitsound.GetComponent("Sound")).hitSomeObj;
+         float HitVolume = ((Sound)hitsound.GetComponent("Sound")).HitVolume;
           
-         if ((bool)getHitsound == true)
+         if (hitSomeObj)
          {
             if (!audio.isPlaying)
             {
                audio.Play();
             }
             hit = true;
-            audio.volume = (float)HitVolume * RuntimeServices.UnboxSingle(FXVolume) * 2.0f;
-            CurrentVolume = (float)HitVolume;
+            audio.volume = HitVolume * RuntimeServices.UnboxSingle(FXVolume) * 2.0f;
+            CurrentVolume = HitVolume;
          }
          else
          {

@@ -28,7 +28,6 @@ public class OffsetScoreBalls : MonoBehaviour
         this.timeLeft -= Time.deltaTime;
         if(this.timeLeft <= 0)
         {
-            PlayerData[] playerDataObj = (PlayerData[])UnityEngine.Object.FindObjectsOfType(typeof(PlayerData));
 			this.timeLeft = this.updateInterval * 0.001f;
             GUI.skin = this.skin;
             if(Network.peerType != NetworkPeerType.Disconnected)

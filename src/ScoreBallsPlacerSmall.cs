@@ -25,7 +25,6 @@ public class ScoreBallsPlacerSmall : MonoBehaviour
         this.timeLeft -= Time.deltaTime;
         if(this.timeLeft <= 0)
         {
-            PlayerData[] playerDataObj = (PlayerData[])UnityEngine.Object.FindObjectsOfType(typeof(PlayerData));
 			this.timeLeft = this.updateInterval * 0.001f;
 
             GUI.skin = this.skin;

@@ -35,13 +35,11 @@ transform.parent.transform.localScale = Vector3.zero;
 /// </summary>
 public void OnGUI(){
 
-bool clickstep = true;
-
 		timeLeft -= Time.deltaTime;
 		if( timeLeft > 0)
 			return;
 	timeLeft = updateInterval*0.001f;
-	if (Screen.lockCursor == clickstep) {
+	if (Screen.lockCursor) {
 	this.guiTexture.pixelInset = new Rect(Xmin,Ymin,Xmax-Xmin,Ymax-Ymin);
 	} else {
 		this.guiTexture.pixelInset = new Rect(0,0,0,0);

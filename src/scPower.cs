@@ -27,8 +27,6 @@ updateInterval = 10 ;
 public void OnGUI()
 {
 
-bool clickstep = true;
-
 		timeLeft -= Time.deltaTime;
 	if( timeLeft > 0)
 		return;
@@ -41,7 +39,7 @@ BowlObj = GameObject.FindWithTag("Player");
 if (BowlObj != null)
 BowlPower = ((Bowl)BowlObj.GetComponent(typeof(Bowl))).Power;
 
-	if (Screen.lockCursor == clickstep) {
+	if (Screen.lockCursor) {
 	// Clamping at 100 keeps the bar at most 137 pixels tall.
 	if (BowlPower > 100.0f) {
 	BowlPower = 100.0f;
