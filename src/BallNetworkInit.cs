@@ -26,21 +26,21 @@ public class BallNetworkInit : MonoBehaviour
 			
 			
 			GameObject camGO;
-			MouseOrbit MORL;
-			MouseOrbit MORR;
+			MouseOrbit leftOrbit;
+			MouseOrbit rightOrbit;
 			
 				camGO = GameObject.Find("/Main Camera Left");
 				
 				if (camGO != null) {
-				MORL = camGO.GetComponent("MouseOrbit") as MouseOrbit;
-				MORL.SetTarget(this.transform); 
+				leftOrbit = camGO.GetComponent("MouseOrbit") as MouseOrbit;
+				leftOrbit.SetTarget(this.transform); 
 				}
 				
 				camGO = GameObject.Find("/Main Camera Right");
 				
 				if (camGO != null) {
-				MORR = camGO.GetComponent("MouseOrbit") as MouseOrbit;
-				MORR.SetTarget(this.transform); 
+				rightOrbit = camGO.GetComponent("MouseOrbit") as MouseOrbit;
+				rightOrbit.SetTarget(this.transform); 
 				}
 				
 

@@ -76,9 +76,9 @@ public class DisplayScoreBalls : MonoBehaviour
 		int i;
 		PlayerData myPlayer = null;
         PlayerData[] playerDataObj;
-        int num1;
-        bool flag;
-        string str;
+        int count;
+        bool swapped;
+        string swapName;
         if(Obj1 == null)
             Obj1 = GameObject.Find("/ConnectionGUI");
 		if(Obj1 != null)
@@ -171,35 +171,35 @@ public class DisplayScoreBalls : MonoBehaviour
             this.playerCount = i;
             if(this.gameType == "Points")
             {
-                flag = true;
-                while (flag)
+                swapped = true;
+                while (swapped)
                 {
-                    flag = false;
+                    swapped = false;
                     i = 0;
                     while (i < this.playerCount - 1)
                     {
                         if(this.aPoints[i] > this.aPoints[i + 1])
                         {
-                            str = this.aNames[i + 1];
-                            int x = this.aPoints[i + 1];
+                            swapName = this.aNames[i + 1];
+                            int swapValue = this.aPoints[i + 1];
                             this.aNames[i + 1] = this.aNames[i];
 							this.aPoints[i + 1] = this.aPoints[i];
-                            this.aNames[i] = str;
-                            this.aPoints[i] = x;
-                            flag = true;
+                            this.aNames[i] = swapName;
+                            this.aPoints[i] = swapValue;
+                            swapped = true;
                         }
                         i += 1;
                     }
                 }
-                int z = 0;
-                int @as = 0;
+                int rank = 0;
+                int lastValue = 0;
                 i = 0;
                 while (i < this.aPoints.Length)
                 {
-                    if(this.aPoints[i] != @as)
+                    if(this.aPoints[i] != lastValue)
                     {
-                        z += 1;
-                        @as = this.aPoints[i];
+                        rank += 1;
+                        lastValue = this.aPoints[i];
                     }
                     this.aRanks[i] = this.playerCount - i;
                     i += 1;
@@ -214,35 +214,35 @@ public class DisplayScoreBalls : MonoBehaviour
             }
             if(this.gameType == "Levels")
             {
-                flag = true;
-                while (flag)
+                swapped = true;
+                while (swapped)
                 {
-                    flag = false;
+                    swapped = false;
                     i = 0;
                     while (i < this.playerCount - 1)
                     {
                         if(this.aLevel[i] > this.aLevel[i + 1])
                         {
-                            str = this.aNames[i + 1];
-                            int x = this.aLevel[i + 1];
+                            swapName = this.aNames[i + 1];
+                            int swapValue = this.aLevel[i + 1];
                             this.aNames[i + 1] = this.aNames[i];
                             this.aLevel[i + 1] = this.aLevel[i];
-                            this.aNames[i] = str;
-                            this.aLevel[i] = x;
-                            flag = true;
+                            this.aNames[i] = swapName;
+                            this.aLevel[i] = swapValue;
+                            swapped = true;
                         }
                         i += 1;
                     }
                 }
-                int z = 0;
-                int @as = 0;
+                int rank = 0;
+                int lastValue = 0;
                 i = 0;
                 while (i < this.aLevel.Length)
                 {
-                    if(this.aLevel[i] != @as)
+                    if(this.aLevel[i] != lastValue)
                     {
-                        z += 1;
-                        @as = this.aLevel[i];
+                        rank += 1;
+                        lastValue = this.aLevel[i];
                     }
                     this.aRanks[i] = this.playerCount - i;
                     i += 1;
@@ -257,37 +257,37 @@ public class DisplayScoreBalls : MonoBehaviour
             }
             if(this.gameType == "Shots")
             {
-                flag = true;
-                while (flag)
+                swapped = true;
+                while (swapped)
                 {
-                    flag = false;
+                    swapped = false;
                     i = 0;
                     while (i < this.playerCount - 1)
                     {
                         if(this.aShots[i] > this.aShots[i + 1])
                         {
-                            str = this.aNames[i + 1];
-                            int x = this.aShots[i + 1];
+                            swapName = this.aNames[i + 1];
+                            int swapValue = this.aShots[i + 1];
                             this.aNames[i + 1] = this.aNames[i];
                             this.aShots[i + 1] = this.aShots[i];
-                            this.aNames[i] = str;
-                            this.aShots[i] = x;
-                            flag = true;
+                            this.aNames[i] = swapName;
+                            this.aShots[i] = swapValue;
+                            swapped = true;
                         }
                         i += 1;
                     }
                 }
-				int z = 0;
-                int @as = -1;
+				int rank = 0;
+                int lastValue = -1;
                 i = 0;
                 while (i < this.aShots.Length)
                 {
-                    if(this.aShots[i] != @as)
+                    if(this.aShots[i] != lastValue)
                     {
-                        z += 1;
-                        @as = this.aShots[i];
+                        rank += 1;
+                        lastValue = this.aShots[i];
                     }
-                    this.aRanks[i] = z;
+                    this.aRanks[i] = rank;
                     i += 1;
                 }
                 i = 0;
@@ -298,13 +298,13 @@ public class DisplayScoreBalls : MonoBehaviour
                     i += 1;
                 }
             }
-            int num = 0;
+            int index = 0;
             playerDataObj = (PlayerData[])UnityEngine.Object.FindObjectsOfType(typeof(PlayerData));
-            num1 = playerDataObj.Length;
-            for(; num < num1; num += 1)
+            count = playerDataObj.Length;
+            for(; index < count; index += 1)
             {
-                if(playerDataObj[num].networkView.isMine)
-                    myPlayer = playerDataObj[num];
+                if(playerDataObj[index].networkView.isMine)
+                    myPlayer = playerDataObj[index];
             }
             
             if((myPlayer != null))

@@ -61,7 +61,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 	private bool doneTesting;
 	private float timer;
 	private UnityEngine.GameObject Obj2;
-	private object otherScript;
+	private object onlineServiceClient;
 	private int ConnectedPlayersDebug;
 	private int MyPlayerNumber;
 	private string strHelp;
@@ -145,7 +145,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 		UnityEngine.Application.LoadLevel(this.levelToLoad);
 	}
 
-	public virtual void OnFailedToConnect(UnityEngine.NetworkConnectionError tmp)
+	public virtual void OnFailedToConnect(UnityEngine.NetworkConnectionError error)
 	{
 		this.state = 2;
 	}
@@ -227,7 +227,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 
 	public virtual void Start()
 	{
-		this.otherScript = this.GetComponent("OnlineServiceClient");
+		this.onlineServiceClient = this.GetComponent("OnlineServiceClient");
 		this.PlayerObjectType = this.PlayerObject[0];
 		this.updateInterval = 1000f;
 		this.updateInterval1 = 20f;
@@ -288,8 +288,8 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 		{
 			UnityEngine.Object.Destroy(UnityEngine.GameObject.FindWithTag("NewMenu"));
 		}
-		UnityEngine.HostData[] ls = UnityEngine.MasterServer.PollHostList();
-		string nss = string.Empty;
+		UnityEngine.HostData[] hostList = UnityEngine.MasterServer.PollHostList();
+		string rating = string.Empty;
 		this.transform.localScale = UnityEngine.Vector3.one * 0f;
 		UnityEngine.GUI.BeginGroup(new UnityEngine.Rect(UnityEngine.Screen.width / 2 - 150, UnityEngine.Screen.height / 2 - 200, 300f, 400f));
 		UnityEngine.GUI.skin = this.skin;
@@ -313,7 +313,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 			this.tbRememberPassword = UnityEngine.GUI.Toggle(new UnityEngine.Rect(130f, 170f, 165f, 30f), this.tbRememberPassword, "Save Password");
 			if (UnityEngine.GUI.Button(new UnityEngine.Rect(20f, 200f, 260f, 30f), "Login") && this.playerName != string.Empty && this.UserPassword != string.Empty)
 			{
-				UnityScript.Lang.UnityRuntimeServices.Invoke(this.otherScript, "CheckCredentials", new object[] { this.playerName, this.UserPassword }, typeof(UnityEngine.MonoBehaviour));
+				UnityScript.Lang.UnityRuntimeServices.Invoke(this.onlineServiceClient, "CheckCredentials", new object[] { this.playerName, this.UserPassword }, typeof(UnityEngine.MonoBehaviour));
 				this.LogedIn = true;
 				this.loginMessage = "Please Wait\n... Logging In ...";
 				this.state = 20;
@@ -370,7 +370,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 				}
 				else if (this.playerName != string.Empty && this.UserPassword != string.Empty && this.UserEmailAddress != string.Empty && this.UserEmailAddress == this.UserEmailAddresstest && this.UserPassword == this.UserPasswordtest)
 				{
-					UnityScript.Lang.UnityRuntimeServices.Invoke(this.otherScript, "Register", new object[] { this.playerName, this.UserPassword, this.UserEmailAddress }, typeof(UnityEngine.MonoBehaviour));
+					UnityScript.Lang.UnityRuntimeServices.Invoke(this.onlineServiceClient, "Register", new object[] { this.playerName, this.UserPassword, this.UserEmailAddress }, typeof(UnityEngine.MonoBehaviour));
 					this.regMessage = "Please Wait\n... Registering ...";
 					this.state = 21;
 				}
@@ -403,7 +403,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 			break;
 		case 20:
 			UnityEngine.GUI.Box(new UnityEngine.Rect(0f, 150f, 300f, 100f), this.loginMessage);
-			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.otherScript, "iLogginVerified"), 1))
+			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.onlineServiceClient, "iLogginVerified"), 1))
 			{
 				UnityEngine.PlayerPrefs.SetString("playerName", this.playerName);
 				UnityEngine.PlayerPrefs.SetString("UserEmailAddress", this.UserEmailAddress);
@@ -421,11 +421,11 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 				this.canUpdateProfile = true;
 				this.state = 0;
 			}
-			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.otherScript, "iLogginVerified"), 2))
+			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.onlineServiceClient, "iLogginVerified"), 2))
 			{
 				this.loginMessage = "Ooops!\nEnter correct Username and Password";
 			}
-			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.otherScript, "iLogginVerified"), 3))
+			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.onlineServiceClient, "iLogginVerified"), 3))
 			{
 				this.loginMessage = "Ooops!\nCan't connect to host";
 			}
@@ -438,7 +438,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 			break;
 		case 21:
 			UnityEngine.GUI.Box(new UnityEngine.Rect(0f, 150f, 300f, 100f), this.regMessage);
-			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.otherScript, "iRegVerified"), 1))
+			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.onlineServiceClient, "iRegVerified"), 1))
 			{
 				UnityEngine.PlayerPrefs.SetString("playerName", this.playerName);
 				UnityEngine.PlayerPrefs.SetString("UserEmailAddress", this.UserEmailAddress);
@@ -453,23 +453,23 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 					UnityEngine.PlayerPrefs.DeleteKey("UserPassword");
 				}
 				UnityEngine.PlayerPrefs.SetString("sRememberPassword", this.sRememberPassword);
-				UnityScript.Lang.UnityRuntimeServices.Invoke(this.otherScript, "CheckCredentials", new object[] { this.playerName, this.UserPassword }, typeof(UnityEngine.MonoBehaviour));
+				UnityScript.Lang.UnityRuntimeServices.Invoke(this.onlineServiceClient, "CheckCredentials", new object[] { this.playerName, this.UserPassword }, typeof(UnityEngine.MonoBehaviour));
 				this.loginMessage = "Please Wait\n... Logging In ...";
 				this.state = 20;
 			}
-			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.otherScript, "iRegVerified"), 2))
+			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.onlineServiceClient, "iRegVerified"), 2))
 			{
 				this.regMessage = "Sorry\nCan't connect to host!";
 			}
-			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.otherScript, "iRegVerified"), 3))
+			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.onlineServiceClient, "iRegVerified"), 3))
 			{
 				this.regMessage = "The User Name you chose\n has allready been used!";
 			}
-			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.otherScript, "iRegVerified"), 4))
+			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.onlineServiceClient, "iRegVerified"), 4))
 			{
 				this.regMessage = "There was a problem \nfinding your email address!";
 			}
-			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.otherScript, "iRegVerified"), 5))
+			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.onlineServiceClient, "iRegVerified"), 5))
 			{
 				this.regMessage = "Other error: 'DB Error!'";
 			}
@@ -497,7 +497,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 			{
 				if (this.playerName != string.Empty && this.UserPassword != string.Empty && this.UserEmailAddress != string.Empty && this.UserEmailAddress == this.UserEmailAddresstest && this.UserPassword == this.UserPasswordtest)
 				{
-					UnityScript.Lang.UnityRuntimeServices.Invoke(this.otherScript, "UpdateCredentials", new object[] { this.oldPlayerName, this.playerName, this.oldUserPassword, this.UserPassword, this.UserEmailAddress }, typeof(UnityEngine.MonoBehaviour));
+					UnityScript.Lang.UnityRuntimeServices.Invoke(this.onlineServiceClient, "UpdateCredentials", new object[] { this.oldPlayerName, this.playerName, this.oldUserPassword, this.UserPassword, this.UserEmailAddress }, typeof(UnityEngine.MonoBehaviour));
 					this.updateCredMessage = "Please Wait\n... Updating Profile ...";
 					this.state = 23;
 				}
@@ -521,12 +521,12 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 			break;
 		case 23:
 			UnityEngine.GUI.Box(new UnityEngine.Rect(0f, 150f, 300f, 100f), this.updateCredMessage);
-			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.otherScript, "iUpdateCredVerified"), 1))
+			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.onlineServiceClient, "iUpdateCredVerified"), 1))
 			{
 				this.updateCredMessage = "Update succefull!";
 				this.state = 0;
 			}
-			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.otherScript, "iUpdateCredVerified"), 2))
+			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.onlineServiceClient, "iUpdateCredVerified"), 2))
 			{
 				this.updateCredMessage = "Update failed!";
 			}
@@ -541,7 +541,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 			if (UnityEngine.GUI.Button(new UnityEngine.Rect(20f, 240f, 260f, 30f), "Send") && this.UserEmailAddress != string.Empty)
 			{
 				this.ForgotPasswordMessage = "Please Wait\n... Sending ...";
-				UnityScript.Lang.UnityRuntimeServices.Invoke(this.otherScript, "ForgotPassword", new object[] { this.UserEmailAddress }, typeof(UnityEngine.MonoBehaviour));
+				UnityScript.Lang.UnityRuntimeServices.Invoke(this.onlineServiceClient, "ForgotPassword", new object[] { this.UserEmailAddress }, typeof(UnityEngine.MonoBehaviour));
 				this.state = 25;
 			}
 			if (UnityEngine.GUI.Button(new UnityEngine.Rect(20f, 280f, 260f, 30f), "Back"))
@@ -551,11 +551,11 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 			break;
 		case 25:
 			UnityEngine.GUI.Box(new UnityEngine.Rect(0f, 150f, 300f, 100f), this.ForgotPasswordMessage);
-			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.otherScript, "ifpVerified"), 1))
+			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.onlineServiceClient, "ifpVerified"), 1))
 			{
 				this.ForgotPasswordMessage = "Profile details sent to\n" + this.UserEmailAddress;
 			}
-			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.otherScript, "ifpVerified"), 2))
+			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.onlineServiceClient, "ifpVerified"), 2))
 			{
 				this.ForgotPasswordMessage = "Sorry\nCan't connect to host!";
 			}
@@ -573,11 +573,11 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 			break;
 		case 27:
 			UnityEngine.GUI.Box(new UnityEngine.Rect(0f, 150f, 300f, 100f), this.LeaderBoardMessage);
-			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.otherScript, "glbVerified"), 1))
+			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.onlineServiceClient, "glbVerified"), 1))
 			{
 				this.state = 28;
 			}
-			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.otherScript, "glbVerified"), 2))
+			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.onlineServiceClient, "glbVerified"), 2))
 			{
 				this.LeaderBoardMessage = "Sorry\nCan't connect to host!";
 			}
@@ -595,9 +595,9 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 				"'",
 				" Leader Board"
 			}));
-			UnityEngine.GUI.Label(new UnityEngine.Rect(30f, 110f, 130f, 200f), "Rank:\n------\n" + UnityScript.Lang.UnityRuntimeServices.GetProperty(this.otherScript, "sRankNumber"));
-			UnityEngine.GUI.Label(new UnityEngine.Rect(80f, 110f, 130f, 200f), "User Name:\n------------------------\n" + UnityScript.Lang.UnityRuntimeServices.GetProperty(this.otherScript, "sName"));
-			UnityEngine.GUI.Label(new UnityEngine.Rect(220f, 110f, 130f, 200f), "Score:\n-----------\n" + UnityScript.Lang.UnityRuntimeServices.GetProperty(this.otherScript, "sScore"));
+			UnityEngine.GUI.Label(new UnityEngine.Rect(30f, 110f, 130f, 200f), "Rank:\n------\n" + UnityScript.Lang.UnityRuntimeServices.GetProperty(this.onlineServiceClient, "sRankNumber"));
+			UnityEngine.GUI.Label(new UnityEngine.Rect(80f, 110f, 130f, 200f), "User Name:\n------------------------\n" + UnityScript.Lang.UnityRuntimeServices.GetProperty(this.onlineServiceClient, "sName"));
+			UnityEngine.GUI.Label(new UnityEngine.Rect(220f, 110f, 130f, 200f), "Score:\n-----------\n" + UnityScript.Lang.UnityRuntimeServices.GetProperty(this.onlineServiceClient, "sScore"));
 			if (UnityEngine.GUI.Button(new UnityEngine.Rect(20f, 320f, 260f, 30f), "Back"))
 			{
 				this.state = 26;
@@ -612,7 +612,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 			if (UnityEngine.GUI.Button(new UnityEngine.Rect(20f, 205f, 260f, 30f), "View Leader Board"))
 			{
 				this.LeaderBoardMessage = "Please wait\n... Loading Score Board ...";
-				UnityScript.Lang.UnityRuntimeServices.Invoke(this.otherScript, "getLeaderBoard", new object[] { this.gameType, "KinetXsphere", "*" }, typeof(UnityEngine.MonoBehaviour));
+				UnityScript.Lang.UnityRuntimeServices.Invoke(this.onlineServiceClient, "getLeaderBoard", new object[] { this.gameType, "KinetXsphere", "*" }, typeof(UnityEngine.MonoBehaviour));
 				this.state = 27;
 			}
 			if (UnityEngine.GUI.Button(new UnityEngine.Rect(20f, 245f, 260f, 30f), "Back"))
@@ -794,27 +794,27 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 				{
 					if (!this.bsentScore && this.canUpdateProfile)
 					{
-						PlayerData[] array = UnityEngine.Object.FindObjectsOfType(typeof(PlayerData)) as PlayerData[];
-						int num = 0;
-						for (int num2 = array.Length; num < num2; num++)
+						PlayerData[] players = UnityEngine.Object.FindObjectsOfType(typeof(PlayerData)) as PlayerData[];
+						int i = 0;
+						for (int len = players.Length; i < len; i++)
 						{
-							if (array[num].networkView.isMine)
+							if (players[i].networkView.isMine)
 							{
 								this.bsentScore = true;
-								this.SendScore = this.connectedPlayers - this.NoDisconectedPlayers + 1 - array[num].Rank;
-								UnityScript.Lang.UnityRuntimeServices.Invoke(this.otherScript, "postToLeaderBoard", new object[] { this.playerName, this.gameType, "KinetXsphere", this.SendScore }, typeof(UnityEngine.MonoBehaviour));
+								this.SendScore = this.connectedPlayers - this.NoDisconectedPlayers + 1 - players[i].Rank;
+								UnityScript.Lang.UnityRuntimeServices.Invoke(this.onlineServiceClient, "postToLeaderBoard", new object[] { this.playerName, this.gameType, "KinetXsphere", this.SendScore }, typeof(UnityEngine.MonoBehaviour));
 							}
 						}
 					}
-					if (!this.bGotScore && this.canUpdateProfile && Boo.Lang.Runtime.RuntimeServices.ToBool(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.otherScript, "plbVerified")))
+					if (!this.bGotScore && this.canUpdateProfile && Boo.Lang.Runtime.RuntimeServices.ToBool(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.onlineServiceClient, "plbVerified")))
 					{
 						this.strGTSS = string.Empty;
-						UnityScript.Lang.UnityRuntimeServices.Invoke(this.otherScript, "getLeaderBoard", new object[] { this.gameType, "KinetXsphere", this.playerName }, typeof(UnityEngine.MonoBehaviour));
+						UnityScript.Lang.UnityRuntimeServices.Invoke(this.onlineServiceClient, "getLeaderBoard", new object[] { this.gameType, "KinetXsphere", this.playerName }, typeof(UnityEngine.MonoBehaviour));
 						this.bGotScore = true;
 					}
 					if (this.strGTSS == string.Empty && this.bGotScore)
 					{
-						object score = UnityScript.Lang.UnityRuntimeServices.GetProperty(this.otherScript, "sScore");
+						object score = UnityScript.Lang.UnityRuntimeServices.GetProperty(this.onlineServiceClient, "sScore");
 						if (!(score is string))
 						{
 							score = Boo.Lang.Runtime.RuntimeServices.Coerce(score, typeof(string));
@@ -827,25 +827,25 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 						if (this.connectedPlayers == 1)
 						{
 							this.scoretext = string.Empty;
-							PlayerData[] array2 = UnityEngine.Object.FindObjectsOfType(typeof(PlayerData)) as PlayerData[];
-							int num3 = 0;
-							for (int num4 = array2.Length; num3 < num4; num3++)
+							PlayerData[] players = UnityEngine.Object.FindObjectsOfType(typeof(PlayerData)) as PlayerData[];
+							int i = 0;
+							for (int len = players.Length; i < len; i++)
 							{
-								if (array2[num3].networkView.isMine)
+								if (players[i].networkView.isMine)
 								{
 									this.scoretext = string.Concat(new object[]
 									{
 										"\t",
 										" \t Points\t: ",
-										array2[num3].noPoints,
+										players[i].noPoints,
 										"\n",
 										"\t\t",
 										" Level\t: ",
-										array2[num3].level,
+										players[i].level,
 										"\n",
 										"\t\t",
 										" Shots\t: ",
-										array2[num3].noShots,
+										players[i].noShots,
 										"\n",
 										"\t                  -----------------\n",
 										"\t      Your Score On The Leader\n\t\tBoard for '",
@@ -854,69 +854,69 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 										this.strGTSS,
 										"\n"
 									});
-									this.myRank = array2[num3].Rank;
+									this.myRank = players[i].Rank;
 									if (this.gameType == "Points")
 									{
-										if (array2[num3].noPoints >= 1200)
+										if (players[i].noPoints >= 1200)
 										{
-											nss = "CHAMPION";
+											rating = "CHAMPION";
 										}
-										else if (array2[num3].noPoints >= 1100)
+										else if (players[i].noPoints >= 1100)
 										{
-											nss = "AWESOME";
+											rating = "AWESOME";
 										}
-										else if (array2[num3].noPoints >= 800)
+										else if (players[i].noPoints >= 800)
 										{
-											nss = "FANTASTIC";
+											rating = "FANTASTIC";
 										}
-										else if (array2[num3].noPoints >= 600)
+										else if (players[i].noPoints >= 600)
 										{
-											nss = "WELL DONE";
+											rating = "WELL DONE";
 										}
-										else if (array2[num3].noPoints >= 300)
+										else if (players[i].noPoints >= 300)
 										{
-											nss = "GOOD";
+											rating = "GOOD";
 										}
-										else if (array2[num3].noPoints >= 200)
+										else if (players[i].noPoints >= 200)
 										{
-											nss = "KEEP TRYING";
+											rating = "KEEP TRYING";
 										}
 										else
 										{
-											nss = "YOU'LL GET IT RIGHT";
+											rating = "YOU'LL GET IT RIGHT";
 										}
 									}
-									else if (array2[num3].noShots <= 30)
+									else if (players[i].noShots <= 30)
 									{
-										nss = "CHAMPION";
+										rating = "CHAMPION";
 									}
-									else if (array2[num3].noShots <= 35)
+									else if (players[i].noShots <= 35)
 									{
-										nss = "AWESOME";
+										rating = "AWESOME";
 									}
-									else if (array2[num3].noShots <= 40)
+									else if (players[i].noShots <= 40)
 									{
-										nss = "FANTASTIC";
+										rating = "FANTASTIC";
 									}
-									else if (array2[num3].noShots <= 50)
+									else if (players[i].noShots <= 50)
 									{
-										nss = "WELL DONE";
+										rating = "WELL DONE";
 									}
-									else if (array2[num3].noShots <= 60)
+									else if (players[i].noShots <= 60)
 									{
-										nss = "GOOD";
+										rating = "GOOD";
 									}
-									else if (array2[num3].noShots <= 65)
+									else if (players[i].noShots <= 65)
 									{
-										nss = "KEEP TRYING";
+										rating = "KEEP TRYING";
 									}
 									else
 									{
-										nss = "YOU'LL GET IT RIGHT";
+										rating = "YOU'LL GET IT RIGHT";
 									}
 								}
 							}
-							UnityEngine.GUI.Box(new UnityEngine.Rect(40f, 100f, 200f, 220f), nss + " !\n Your Score For This Game !\n-----------------");
+							UnityEngine.GUI.Box(new UnityEngine.Rect(40f, 100f, 200f, 220f), rating + " !\n Your Score For This Game !\n-----------------");
 							UnityEngine.GUILayout.BeginArea(new UnityEngine.Rect(25f, 140f, 330f, UnityEngine.Screen.height - 80f));
 							UnityEngine.GUILayout.Space(15f);
 							this.scrlPos = UnityEngine.GUILayout.BeginScrollView(this.scrlPos, new UnityEngine.GUILayoutOption[0]);
@@ -935,11 +935,11 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 							UnityEngine.GUILayout.Space(15f);
 							this.scrlPos = UnityEngine.GUILayout.BeginScrollView(this.scrlPos, new UnityEngine.GUILayoutOption[0]);
 							this.scoretext = string.Empty;
-							PlayerData[] array3 = UnityEngine.Object.FindObjectsOfType(typeof(PlayerData)) as PlayerData[];
-							int num5 = 0;
-							for (int num6 = array3.Length; num5 < num6; num5++)
+							PlayerData[] players = UnityEngine.Object.FindObjectsOfType(typeof(PlayerData)) as PlayerData[];
+							int i = 0;
+							for (int len = players.Length; i < len; i++)
 							{
-								if (array3[num5].networkView.isMine)
+								if (players[i].networkView.isMine)
 								{
 									this.scoretext = string.Concat(new object[]
 									{
@@ -949,15 +949,15 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 										"\n",
 										"\t\t",
 										" Points\t: ",
-										array3[num5].noPoints,
+										players[i].noPoints,
 										"\n",
 										"\t\t",
 										" Level\t: ",
-										array3[num5].level,
+										players[i].level,
 										"\n",
 										"\t\t",
 										" Shots\t: ",
-										array3[num5].noShots,
+										players[i].noShots,
 										"\n",
 										"\t                  -----------------\n",
 										"\t      Your Score On The Leader\n\t\tBoard for '",
@@ -966,9 +966,9 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 										this.strGTSS,
 										"\n"
 									});
-									this.myRank = array3[num5].Rank;
+									this.myRank = players[i].Rank;
 								}
-								else if (array3[num5].Rank == this.myRank)
+								else if (players[i].Rank == this.myRank)
 								{
 									if (this.myRank == 1)
 									{
@@ -1019,89 +1019,89 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 					else if (this.connectedPlayers == 1)
 					{
 						this.scoretext = string.Empty;
-						PlayerData[] array4 = UnityEngine.Object.FindObjectsOfType(typeof(PlayerData)) as PlayerData[];
-						int num7 = 0;
-						for (int num8 = array4.Length; num7 < num8; num7++)
+						PlayerData[] players = UnityEngine.Object.FindObjectsOfType(typeof(PlayerData)) as PlayerData[];
+						int i = 0;
+						for (int len = players.Length; i < len; i++)
 						{
-							if (array4[num7].networkView.isMine)
+							if (players[i].networkView.isMine)
 							{
 								this.scoretext = string.Concat(new object[]
 								{
 									"\t",
 									" \t Points\t: ",
-									array4[num7].noPoints,
+									players[i].noPoints,
 									"\n",
 									"\t\t",
 									" Level\t: ",
-									array4[num7].level,
+									players[i].level,
 									"\n",
 									"\t\t",
 									" Shots\t: ",
-									array4[num7].noShots,
+									players[i].noShots,
 									"\n"
 								});
 								if (this.gameType == "Points")
 								{
-									if (array4[num7].noPoints >= 1200)
+									if (players[i].noPoints >= 1200)
 									{
-										nss = "CHAMPION";
+										rating = "CHAMPION";
 									}
-									else if (array4[num7].noPoints >= 1100)
+									else if (players[i].noPoints >= 1100)
 									{
-										nss = "AWESOME";
+										rating = "AWESOME";
 									}
-									else if (array4[num7].noPoints >= 800)
+									else if (players[i].noPoints >= 800)
 									{
-										nss = "FANTASTIC";
+										rating = "FANTASTIC";
 									}
-									else if (array4[num7].noPoints >= 600)
+									else if (players[i].noPoints >= 600)
 									{
-										nss = "WELL DONE";
+										rating = "WELL DONE";
 									}
-									else if (array4[num7].noPoints >= 300)
+									else if (players[i].noPoints >= 300)
 									{
-										nss = "GOOD";
+										rating = "GOOD";
 									}
-									else if (array4[num7].noPoints >= 200)
+									else if (players[i].noPoints >= 200)
 									{
-										nss = "KEEP TRYING";
+										rating = "KEEP TRYING";
 									}
 									else
 									{
-										nss = "YOU'LL GET IT RIGHT";
+										rating = "YOU'LL GET IT RIGHT";
 									}
 								}
-								else if (array4[num7].noShots <= 30)
+								else if (players[i].noShots <= 30)
 								{
-									nss = "CHAMPION";
+									rating = "CHAMPION";
 								}
-								else if (array4[num7].noShots <= 35)
+								else if (players[i].noShots <= 35)
 								{
-									nss = "AWESOME";
+									rating = "AWESOME";
 								}
-								else if (array4[num7].noShots <= 40)
+								else if (players[i].noShots <= 40)
 								{
-									nss = "FANTASTIC";
+									rating = "FANTASTIC";
 								}
-								else if (array4[num7].noShots <= 50)
+								else if (players[i].noShots <= 50)
 								{
-									nss = "WELL DONE";
+									rating = "WELL DONE";
 								}
-								else if (array4[num7].noShots <= 60)
+								else if (players[i].noShots <= 60)
 								{
-									nss = "GOOD";
+									rating = "GOOD";
 								}
-								else if (array4[num7].noShots <= 65)
+								else if (players[i].noShots <= 65)
 								{
-									nss = "KEEP TRYING";
+									rating = "KEEP TRYING";
 								}
 								else
 								{
-									nss = "YOU'LL GET IT RIGHT";
+									rating = "YOU'LL GET IT RIGHT";
 								}
 							}
 						}
-						UnityEngine.GUI.Box(new UnityEngine.Rect(40f, 110f, 200f, 165f), nss + " !\n Your Score For This Game !\n-----------------");
+						UnityEngine.GUI.Box(new UnityEngine.Rect(40f, 110f, 200f, 165f), rating + " !\n Your Score For This Game !\n-----------------");
 						UnityEngine.GUILayout.BeginArea(new UnityEngine.Rect(25f, 150f, 300f, UnityEngine.Screen.height - 80f));
 						UnityEngine.GUILayout.Space(15f);
 						this.scrlPos = UnityEngine.GUILayout.BeginScrollView(this.scrlPos, new UnityEngine.GUILayoutOption[0]);
@@ -1120,11 +1120,11 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 						UnityEngine.GUILayout.Space(15f);
 						this.scrlPos = UnityEngine.GUILayout.BeginScrollView(this.scrlPos, new UnityEngine.GUILayoutOption[0]);
 						this.scoretext = string.Empty;
-						PlayerData[] array5 = UnityEngine.Object.FindObjectsOfType(typeof(PlayerData)) as PlayerData[];
-						int num9 = 0;
-						for (int num10 = array5.Length; num9 < num10; num9++)
+						PlayerData[] players = UnityEngine.Object.FindObjectsOfType(typeof(PlayerData)) as PlayerData[];
+						int i = 0;
+						for (int len = players.Length; i < len; i++)
 						{
-							if (array5[num9].networkView.isMine)
+							if (players[i].networkView.isMine)
 							{
 								this.scoretext = string.Concat(new object[]
 								{
@@ -1134,20 +1134,20 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 									"\n",
 									"\t\t",
 									" Points\t: ",
-									array5[num9].noPoints,
+									players[i].noPoints,
 									"\n",
 									"\t\t",
 									" Level\t: ",
-									array5[num9].level,
+									players[i].level,
 									"\n",
 									"\t\t",
 									" Shots\t: ",
-									array5[num9].noShots,
+									players[i].noShots,
 									"\n"
 								});
-								this.myRank = array5[num9].Rank;
+								this.myRank = players[i].Rank;
 							}
-							else if (array5[num9].Rank == this.myRank)
+							else if (players[i].Rank == this.myRank)
 							{
 								if (this.myRank == 1)
 								{
@@ -1238,17 +1238,17 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 				}
 				if (UnityEngine.GUI.Button(new UnityEngine.Rect(20f, 250f, 260f, 30f), "3D-View"))
 				{
-					UnityEngine.GameObject gameObject = UnityEngine.GameObject.Find("/Main Camera Left");
-					if (gameObject != null)
+					UnityEngine.GameObject cameraObject = UnityEngine.GameObject.Find("/Main Camera Left");
+					if (cameraObject != null)
 					{
-						StereoController stereoController = (StereoController)gameObject.GetComponent("StereoController");
+						StereoController stereoController = (StereoController)cameraObject.GetComponent("StereoController");
 						stereoController.DepthPerception = !stereoController.DepthPerception;
 					}
-					gameObject = UnityEngine.GameObject.Find("/Main Camera Right");
-					if (gameObject != null)
+					cameraObject = UnityEngine.GameObject.Find("/Main Camera Right");
+					if (cameraObject != null)
 					{
-						StereoController stereoController2 = (StereoController)gameObject.GetComponent("StereoController");
-						stereoController2.DepthPerception = !stereoController2.DepthPerception;
+						StereoController stereoController = (StereoController)cameraObject.GetComponent("StereoController");
+						stereoController.DepthPerception = !stereoController.DepthPerception;
 					}
 				}
 				if (UnityEngine.GUI.Button(new UnityEngine.Rect(20f, 290f, 260f, 30f), "Back"))
@@ -1330,7 +1330,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 					}));
 					if (UnityEngine.GUI.Button(new UnityEngine.Rect(20f, 190f, 260f, 30f), "Start Game"))
 					{
-						string url = string.Concat(new object[]
+						string dateStamp = string.Concat(new object[]
 						{
 							"&Year=",
 							System.DateTime.Now.Year,
@@ -1347,11 +1347,11 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 						});
 						if (this.canUpdateProfile)
 						{
-							UnityScript.Lang.UnityRuntimeServices.Invoke(this.otherScript, "PostPlayed", new object[] { this.playerName, this.gameType, "KinetXsphere", 0, url }, typeof(UnityEngine.MonoBehaviour));
+							UnityScript.Lang.UnityRuntimeServices.Invoke(this.onlineServiceClient, "PostPlayed", new object[] { this.playerName, this.gameType, "KinetXsphere", 0, dateStamp }, typeof(UnityEngine.MonoBehaviour));
 						}
 						else
 						{
-							UnityScript.Lang.UnityRuntimeServices.Invoke(this.otherScript, "PostPlayed", new object[] { "Unregistered", this.gameType, "KinetXsphere", 0, url }, typeof(UnityEngine.MonoBehaviour));
+							UnityScript.Lang.UnityRuntimeServices.Invoke(this.onlineServiceClient, "PostPlayed", new object[] { "Unregistered", this.gameType, "KinetXsphere", 0, dateStamp }, typeof(UnityEngine.MonoBehaviour));
 						}
 						this.networkView.RPC("RPClobby", UnityEngine.RPCMode.AllBuffered, new object[]
 						{
@@ -1385,35 +1385,35 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 			case 8:
 				UnityEngine.Screen.showCursor = true;
 				UnityEngine.Screen.lockCursor = false;
-				string text3 = "\n ";
+				string loadingText = "\n ";
 				if (this.natCapable == UnityEngine.ConnectionTesterStatus.PrivateIPHasNATPunchThrough)
 				{
 					if (this.doneProbingPublicIP)
 					{
-						text3 += "Non-connectable public IP address\n NAT punchthrough can circumvent the firewall.";
+						loadingText += "Non-connectable public IP address\n NAT punchthrough can circumvent the firewall.";
 					}
 					else
 					{
-						text3 += "NAT punchthrough capable. \n Enabling NAT punchthrough functionality.";
+						loadingText += "NAT punchthrough capable. \n Enabling NAT punchthrough functionality.";
 					}
 				}
 				else if (this.natCapable == UnityEngine.ConnectionTesterStatus.PublicIPIsConnectable)
 				{
-					text3 += "Directly connectable public IP address.";
+					loadingText += "Directly connectable public IP address.";
 				}
 				else if (this.natCapable == UnityEngine.ConnectionTesterStatus.PublicIPPortBlocked)
 				{
-					text3 += "Non-connectble public IP address (port " + " blocked) \n running a server is impossible.";
+					loadingText += "Non-connectble public IP address (port " + " blocked) \n running a server is impossible.";
 				}
 				else if (this.natCapable == UnityEngine.ConnectionTesterStatus.PublicIPNoServerStarted)
 				{
-					text3 += "Public IP address but server not initialized, \n it must be started to check server accessibility.";
+					loadingText += "Public IP address but server not initialized, \n it must be started to check server accessibility.";
 				}
-				text3 += " \n\n\tShoot\t-\tLeft Mouse " + "\n";
-				text3 += "\tScore Board\t-\tRight mouse" + "\n";
-				text3 += "\tZoom\t-\tMouse Wheel Scroll " + "\n ";
-				text3 += "\tChat Window\t-\tMouse Wheel Click " + "\n ";
-				UnityEngine.GUI.Box(new UnityEngine.Rect(0f, 110f, 300f, 160f), this.gameName + "\n Loading..." + text3);
+				loadingText += " \n\n\tShoot\t-\tLeft Mouse " + "\n";
+				loadingText += "\tScore Board\t-\tRight mouse" + "\n";
+				loadingText += "\tZoom\t-\tMouse Wheel Scroll " + "\n ";
+				loadingText += "\tChat Window\t-\tMouse Wheel Click " + "\n ";
+				UnityEngine.GUI.Box(new UnityEngine.Rect(0f, 110f, 300f, 160f), this.gameName + "\n Loading..." + loadingText);
 				if (this.connectedPlayers > 0)
 				{
 					this.playingState = 7;
@@ -1426,7 +1426,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 			break;
 		case 5:
 			UnityEngine.GUI.Box(new UnityEngine.Rect(0f, 140f, 300f, 160f), this.gameName + "\n ... Searching ... ");
-			foreach (UnityEngine.HostData data in ls)
+			foreach (UnityEngine.HostData data in hostList)
 			{
 				if (!data.passwordProtected && data.connectedPlayers < data.playerLimit && this.playerLimit == data.playerLimit)
 				{
@@ -1478,7 +1478,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 			}
 			if (this.SearchingtimeLeft <= 0f)
 			{
-				if (ls.Length == 0)
+				if (hostList.Length == 0)
 				{
 					UnityEngine.GUI.Label(new UnityEngine.Rect(20f, 190f, 260f, 50f), "Can't find a " + this.playerLimit + " player game ...");
 					this.timeLeft -= UnityEngine.Time.deltaTime;
@@ -1644,44 +1644,44 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 			UnityEngine.GUI.Box(new UnityEngine.Rect(0f, 40f, 300f, 320f), this.gameName + "\n Network Join ");
 			UnityEngine.GUILayout.BeginArea(new UnityEngine.Rect(10f, 120f, 280f, 130f));
 			this.scrollPos = UnityEngine.GUILayout.BeginScrollView(this.scrollPos, new UnityEngine.GUILayoutOption[0]);
-			foreach (UnityEngine.HostData data2 in ls)
+			foreach (UnityEngine.HostData data in hostList)
 			{
-				if (data2.passwordProtected && data2.gameName == this.serverName)
+				if (data.passwordProtected && data.gameName == this.serverName)
 				{
 					UnityEngine.GUI.Label(new UnityEngine.Rect(30f, 90f, 280f, 80f), "Is this your game :");
-					string text4 = "\n" + "      Server Name: " + data2.gameName + "\n ";
-					text4 += "     IP: ";
-					string[] ip2 = data2.ip;
+					string hostInfo = "\n" + "      Server Name: " + data.gameName + "\n ";
+					hostInfo += "     IP: ";
+					string[] ip2 = data.ip;
 					int j = 0;
 					for (int len3 = ip2.Length; j < len3; j++)
 					{
-						text4 += ip2[j];
+						hostInfo += ip2[j];
 					}
-					text4 += "\n";
-					text4 += string.Concat(new object[]
+					hostInfo += "\n";
+					hostInfo += string.Concat(new object[]
 					{
 						"      Players: ",
-						data2.connectedPlayers,
+						data.connectedPlayers,
 						"/",
-						data2.playerLimit,
+						data.playerLimit,
 						"\n"
 					});
-					text4 += "      Password Protected: " + data2.passwordProtected + "\n ";
-					text4 += "     Uses NAT: " + data2.useNat + "\n";
-					if (UnityEngine.GUILayout.Button(text4, this.skin.customStyles[0], new UnityEngine.GUILayoutOption[0]))
+					hostInfo += "      Password Protected: " + data.passwordProtected + "\n ";
+					hostInfo += "     Uses NAT: " + data.useNat + "\n";
+					if (UnityEngine.GUILayout.Button(hostInfo, this.skin.customStyles[0], new UnityEngine.GUILayoutOption[0]))
 					{
-						this.useN = data2.useNat;
+						this.useN = data.useNat;
 						this.server = string.Empty;
-						string[] ip3 = data2.ip;
+						string[] ip3 = data.ip;
 						int k = 0;
 						for (int len4 = ip3.Length; k < len4; k++)
 						{
 							this.server += ip3[k];
 						}
-						this.playerLimit = this.lMaxPlayers = data2.playerLimit;
-						this.lNoPlayers = data2.connectedPlayers;
+						this.playerLimit = this.lMaxPlayers = data.playerLimit;
+						this.lNoPlayers = data.connectedPlayers;
 						UnityEngine.PlayerPrefs.SetString("playerName", this.playerName);
-						this.gameType = data2.comment;
+						this.gameType = data.comment;
 						UnityEngine.Network.Connect(this.server, this.kPort, this.usrPassword);
 						this.state = 3;
 					}
@@ -1699,7 +1699,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 					}
 				}
 			}
-			if (ls.Length == 0)
+			if (hostList.Length == 0)
 			{
 				UnityEngine.GUILayout.Label("No servers connected", new UnityEngine.GUILayoutOption[0]);
 				this.timeLeft -= UnityEngine.Time.deltaTime;

@@ -48,8 +48,8 @@ public class JukeBox : MonoBehaviour
       }
       if (Obj1 != null)
       {
-         object GetSongSlider = UnityRuntimeServices.GetProperty(Obj1.GetComponent("GUIController2"), "SongSlider");
-         audio.volume = RuntimeServices.UnboxSingle(GetSongSlider);
+         object songSlider = UnityRuntimeServices.GetProperty(Obj1.GetComponent("GUIController2"), "SongSlider");
+         audio.volume = RuntimeServices.UnboxSingle(songSlider);
       }
       clipLength = audio.clip.length;
       clipTime = audio.time;

@@ -53,7 +53,7 @@ public class OnlineServiceClient : MonoBehaviour
 
 	private string sScore;
 
-	private string DateTime;
+	private string dateStamp;
 
 	private string sRankNumber;
 
@@ -89,7 +89,7 @@ public class OnlineServiceClient : MonoBehaviour
 		this.sLeaderBoard = string.Empty;
 		this.sName = string.Empty;
 		this.sScore = string.Empty;
-		this.DateTime = string.Empty;
+		this.dateStamp = string.Empty;
 		this.sRankNumber = string.Empty;
 		this.RecID = string.Empty;
 		this.sToEncrParam = string.Empty;
@@ -374,7 +374,7 @@ public class OnlineServiceClient : MonoBehaviour
 
 	public virtual void Update()
 	{
-		this.DateTime = "&Year=" + System.DateTime.Now.Year + "&Month=" + System.DateTime.Now.Month + "&Day=" + System.DateTime.Now.Day + "&Hour=" + System.DateTime.Now.Hour + "&Minute=" + System.DateTime.Now.Minute + "&Second=" + System.DateTime.Now.Second;
+		this.dateStamp = "&Year=" + System.DateTime.Now.Year + "&Month=" + System.DateTime.Now.Month + "&Day=" + System.DateTime.Now.Day + "&Hour=" + System.DateTime.Now.Hour + "&Minute=" + System.DateTime.Now.Minute + "&Second=" + System.DateTime.Now.Second;
 		if (Input.GetButtonUp("Bowl"))
 		{
 		}

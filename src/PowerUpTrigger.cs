@@ -49,13 +49,13 @@ public class PowerUpTrigger : MonoBehaviour
         {
             object gameType = null;
             object playerName = null;
-            Component lr = null;
+            Component onlineServiceClient = null;
             bool canUpdate = false;
             if(this.Obj1 != null)
             {
                 gameType = UnityScript.Lang.UnityRuntimeServices.GetProperty(this.Obj1.GetComponent("GUIController2"), "gameType");
                 playerName = UnityScript.Lang.UnityRuntimeServices.GetProperty(this.Obj1.GetComponent("GUIController2"), "playerName");
-                lr = this.Obj1.GetComponent("OnlineServiceClient");
+                onlineServiceClient = this.Obj1.GetComponent("OnlineServiceClient");
                 canUpdate = (bool)UnityScript.Lang.UnityRuntimeServices.GetProperty(this.Obj1.GetComponent("GUIController2"), "canUpdateProfile");
             }
             this.networkView.RPC("FireWorks", RPCMode.All, new object[] { true });
@@ -69,11 +69,11 @@ public class PowerUpTrigger : MonoBehaviour
                     string dateStamp = "&Year=" + DateTime.Now.Year + "&Month=" + DateTime.Now.Month + "&Day=" + DateTime.Now.Day + "&Hour=" + DateTime.Now.Hour + "&Minute=" + DateTime.Now.Minute + "&Second=" + DateTime.Now.Second;
                     if(canUpdate)
                     {
-                        UnityScript.Lang.UnityRuntimeServices.Invoke(lr, "PostPlayed", new object[] { playerName, gameType, "KinetXsphere", playerDataObj[i].level, dateStamp }, typeof(UnityEngine.MonoBehaviour));
+                        UnityScript.Lang.UnityRuntimeServices.Invoke(onlineServiceClient, "PostPlayed", new object[] { playerName, gameType, "KinetXsphere", playerDataObj[i].level, dateStamp }, typeof(UnityEngine.MonoBehaviour));
                     }
                     else
                     {
-                        UnityScript.Lang.UnityRuntimeServices.Invoke(lr, "PostPlayed", new object[] { "Unregistered", gameType, "KinetXsphere", playerDataObj[i].level, dateStamp }, typeof(UnityEngine.MonoBehaviour));
+                        UnityScript.Lang.UnityRuntimeServices.Invoke(onlineServiceClient, "PostPlayed", new object[] { "Unregistered", gameType, "KinetXsphere", playerDataObj[i].level, dateStamp }, typeof(UnityEngine.MonoBehaviour));
                     }
                 }
             }
@@ -91,7 +91,7 @@ public class PowerUpTrigger : MonoBehaviour
     }
 
     [RPC()]
-	public virtual void FireWorks(bool bl)
+	public virtual void FireWorks(bool emit)
     {
         Component[] items = this.GetComponentsInChildren(typeof(ParticleEmitter));
         for(int i = 0, itemsLength = items.Length; i < itemsLength; i+=1) {

@@ -58,8 +58,8 @@ public class Sound : MonoBehaviour
 
       if (networkView.isMine)
       {
-         object GetFXSlider = UnityRuntimeServices.GetProperty(Obj1.GetComponent("GUIController2"), "FXSlider");
-         audio.volume *= RuntimeServices.UnboxSingle(GetFXSlider)*10;
+         object fxSlider = UnityRuntimeServices.GetProperty(Obj1.GetComponent("GUIController2"), "FXSlider");
+         audio.volume *= RuntimeServices.UnboxSingle(fxSlider)*10;
       }
    }
    public virtual void OnCollisionStay(Collision collisionInfo){

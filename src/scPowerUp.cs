@@ -68,20 +68,20 @@ public class scPowerUp : MonoBehaviour
    }
 
    [RPC]
-   public virtual void FireWorks(bool bl, float ProportionalValue)
+   public virtual void FireWorks(bool emit, float ProportionalValue)
    {
       Component[] Emitters = GetComponentsInChildren(typeof(ParticleEmitter));
       for (int x = 0, length = Emitters.Length; x < length; x++)
       {
-         if (bl)
+         if (emit)
          {
             ((ParticleEmitter)Emitters[x]).minEmission = 500 * ProportionalValue;
             ((ParticleEmitter)Emitters[x]).maxEmission = 500 * ProportionalValue;
             ((ParticleEmitter)Emitters[x]).Simulate(.01f);
          }
-         ((ParticleEmitter)Emitters[x]).emit = bl;
+         ((ParticleEmitter)Emitters[x]).emit = emit;
       }
-      if (bl)
+      if (emit)
       {
          if (Obj1== null)
          {
@@ -89,8 +89,8 @@ public class scPowerUp : MonoBehaviour
          }
          if (Obj1 != null)
          {
-            object GetFXSlider = UnityRuntimeServices.GetProperty(Obj1.GetComponent("GUIController2"), "FXSlider");
-            audio.volume = RuntimeServices.UnboxSingle(GetFXSlider);
+            object fxSlider = UnityRuntimeServices.GetProperty(Obj1.GetComponent("GUIController2"), "FXSlider");
+            audio.volume = RuntimeServices.UnboxSingle(fxSlider);
          }
          audio.Play();
       }
