@@ -309,7 +309,7 @@ public class GUIController2 : UnityEngine.MonoBehaviour
 			UnityEngine.GUI.Label(new UnityEngine.Rect(30f, 100f, 150f, 50f), "User Name:");
 			this.playerName = UnityEngine.GUI.TextField(new UnityEngine.Rect(130f, 100f, 150f, 30f), this.playerName);
 			UnityEngine.GUI.Label(new UnityEngine.Rect(30f, 135f, 150f, 50f), "Password:");
-			this.UserPassword = UnityEngine.GUI.PasswordField(new UnityEngine.Rect(130f, 135f, 150f, 30f), this.UserPassword, "*"[0], 25);
+			this.UserPassword = UnityEngine.GUI.PasswordField(new UnityEngine.Rect(130f, 135f, 150f, 30f), this.UserPassword, '*', 25);
 			this.tbRememberPassword = UnityEngine.GUI.Toggle(new UnityEngine.Rect(130f, 170f, 165f, 30f), this.tbRememberPassword, "Save Password");
 			if (UnityEngine.GUI.Button(new UnityEngine.Rect(20f, 200f, 260f, 30f), "Login") && this.playerName != string.Empty && this.UserPassword != string.Empty)
 			{

@@ -145,7 +145,7 @@ public class OnlineServiceClient : MonoBehaviour
 			if (string.IsNullOrEmpty(this.RecID))
 			{
 				this.sDecr = ppResult.text;
-				string[] arrRecID = this.sDecr.Split(":"[0]);
+				string[] arrRecID = this.sDecr.Split(':');
 				this.RecID = arrRecID[1];
 			}
 			this.gameObject.guiText.text = this.PostPlayed_url_Full + "\n" + "It worked!!!! ";
@@ -338,7 +338,7 @@ public class OnlineServiceClient : MonoBehaviour
 		else
 		{
 			this.sDecr = Result.text;
-			string[] rows = this.sDecr.Split("|"[0]);
+			string[] rows = this.sDecr.Split('|');
 			string[] fields;
 			this.sName = string.Empty;
 			this.sScore = string.Empty;
@@ -347,7 +347,7 @@ public class OnlineServiceClient : MonoBehaviour
 			this.iLeaderBoard = rows.Length;
 			for (this.i = 0; this.i < rows.Length - 1; this.i++)
 			{
-				fields = rows[this.i].Split(","[0]);
+				fields = rows[this.i].Split(',');
 				this.sName += fields[0] + "\n";
 				this.sScore += fields[1] + "\n";
 				this.sRankNumber += (this.i + 1) + "\n";
